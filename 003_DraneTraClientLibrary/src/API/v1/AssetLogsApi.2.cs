@@ -106,6 +106,7 @@ namespace DraneTra.ClientLibrary.API.v1
                       new QueryParameter("after", filter.After),
                       new QueryParameter("before", filter.Before),
                       new QueryParameter("accessControlUnitId", filter.AccessControlUnitId),
+                      new QueryParameter("assetId", filter.AssetId),
                       new QueryParameter("lockId", filter.LockId),
                       new QueryParameter("userId", filter.UserId)
                   }.Sanitise();

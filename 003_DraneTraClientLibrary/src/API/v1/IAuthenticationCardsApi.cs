@@ -9,6 +9,9 @@ namespace DraneTra.ClientLibrary.API.v1
 	/// <summary>
 	/// Methods for interacting with authentication cards through v1 of the GALNEREL-Lock API.
 	/// </summary>
+	/// <remarks>
+	/// Authentication cards within an organisation.
+	/// </remarks>
 	public interface IAuthenticationCardsApi
 	{
 		/// <summary>
@@ -30,6 +33,9 @@ namespace DraneTra.ClientLibrary.API.v1
 		/// <summary>
 		/// Disable an authentication card.
 		/// </summary>
+		/// <remarks>
+		/// Disable and enable keep the card stored, while delete removes it.
+		/// </remarks>
 		/// <param name="organisationId">The ID of the organisation that contains the authentication card.</param>
 		/// <param name="id">The ID of the authentication card to retrieve.</param>
 		/// <param name="cancellationToken"></param>
@@ -58,6 +64,9 @@ namespace DraneTra.ClientLibrary.API.v1
 		/// <param name="id">The ID of the authentication card to retrieve.</param>
 		/// <param name="options">Handles any optional parameters related to the request for eager loading.</param>
 		/// <param name="cancellationToken"></param>
+		/// <remarks>
+		/// options controls what is included in the returned card.
+		/// </remarks>
 		Task<ApiRequestResult<AuthenticationCardDto>> GetAuthenticationCardAsync(int organisationId, int id, AuthenticationCardRequestOptions? options, CancellationToken cancellationToken = default);
 
 		/// <summary>
@@ -78,6 +87,9 @@ namespace DraneTra.ClientLibrary.API.v1
 		/// <param name="options">Handles any optional parameters related to the request for eager loading.</param>
 		/// <param name="filter">Handles any filtering that should be done on the resulting set of authentication cards.</param>
 		/// <param name="cancellationToken"></param>
+		/// <remarks>
+		/// Paged listing with filter and sort order.
+		/// </remarks>
 		Task<ApiRequestResult<PageDto<AuthenticationCardDto>>> GetAuthenticationCardsAsync(int organisationId, int pageIndex, int pageSize, AuthenticationCardRequestOptions? options, AuthenticationCardRequestFilter? filter, IEnumerable<OrderByParameter>? order, CancellationToken cancellationToken = default);
 
 		/// <summary>

@@ -5,14 +5,19 @@ using System.Threading.Tasks;
 namespace DraneTra.ClientLibrary.API.v1
 {
     /// <summary>
-    /// Read access to per-organisation usage statistics.
+    /// Provides statistics management functionality through the API.
     /// </summary>
+    /// <remarks>
+    /// Read access to per-organisation usage statistics.
+    /// </remarks>
     public interface IStatisticsApi
     {
         /// <summary>
-        /// Get organisation usage statistics
+        /// Gets usage statistics of an organisation.
         /// </summary>
-        /// <param name="organisationId">ORGANISATION ID</param>
+        /// <param name="organisationId">The ID of the organisation to get the statistics of.</param>
+        /// <param name="cancellationToken">Token to cancel the operation.</param>
+        /// <returns></returns>
         Task<ApiRequestResult<StatisticsDto>> GetUsageStatisticsAsync(int organisationId, CancellationToken cancellationToken = default);
     }
 }

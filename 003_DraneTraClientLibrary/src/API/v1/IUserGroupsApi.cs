@@ -1,3 +1,4 @@
+using DraneTra.ClientLibrary.Resources;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
