@@ -2,6 +2,7 @@
 // renderer, it builds the app, gives it a dispatcher, creates its window and shows the shell's pages.
 using Android.OS;
 using Android.Runtime;
+using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Dispatching;
 using Microsoft.Maui.Handlers;
 
@@ -25,6 +26,9 @@ namespace Microsoft.Maui
         public override void OnCreate()
         {
             DispatcherProvider.SetCurrent(new StandInDispatcherProvider());
+            DependencyService.Register<IFontNamedSizeService, StandInFontNamedSizeService>();
+            // A phone has the app's documents folder from the start.
+            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create);
             IPlatformApplication.Current = this;
             Services = CreateMauiApp().Services;
             Application = Services.GetRequiredService<IApplication>();
@@ -37,16 +41,23 @@ namespace Microsoft.Maui
         /// <summary>The window this activity shows.</summary>
         public Window Window { get; private set; } = null!;
 
+        private Page? shownPage;
+
         protected override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
             var context = new MauiContext(MauiApplication.Current.Services);
             Window = (Window)MauiApplication.Current.Application.CreateWindow(new ActivationState(context));
             Window.Handler = new StandInWindowHandler(context);
-            Window.Page!.Loaded += (s, e) => { };
             if (Window.Page is Shell shell)
             {
-                shell.Navigated += (s, e) => ShowCurrentPage(shell);
+                shell.PropertyChanged += (s, e) =>
+                {
+                    if (e.PropertyName == nameof(Shell.CurrentState))
+                    {
+                        ShowCurrentPage(shell);
+                    }
+                };
                 ShowCurrentPage(shell);
             }
 
@@ -56,12 +67,19 @@ namespace Microsoft.Maui
             window.Resumed();
         }
 
-        /// <summary>Realizes the page of the shell's current content, as a platform showing it would.</summary>
-        private static void ShowCurrentPage(Shell shell)
+        /// <summary>
+        /// Realizes the page of the shell's current content and shows it in place of the one shown before, as a
+        /// platform would.
+        /// </summary>
+        private void ShowCurrentPage(Shell shell)
         {
-            if (shell.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content)
+            (shell.CurrentItem?.CurrentItem?.CurrentItem as IShellContentController)?.GetOrCreateContent();
+            var page = shell.CurrentPage;
+            if (page != shownPage)
             {
-                content.GetOrCreateContent();
+                (shownPage as IPageController)?.SendDisappearing();
+                shownPage = page;
+                (page as IPageController)?.SendAppearing();
             }
         }
 
@@ -129,6 +147,24 @@ namespace Microsoft.Maui
             timer?.Dispose();
             timer = null;
         }
+    }
+
+    /// <summary>The font sizes (in sp) that Android gives the named sizes.</summary>
+    internal class StandInFontNamedSizeService : IFontNamedSizeService
+    {
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
+        {
+            NamedSize.Micro => 10,
+            NamedSize.Small => 14,
+            NamedSize.Medium => 17,
+            NamedSize.Large => 22,
+            NamedSize.Body => 16,
+            NamedSize.Header => 14,
+            NamedSize.Title => 24,
+            NamedSize.Subtitle => 16,
+            NamedSize.Caption => 12,
+            _ => 14
+        };
     }
 
     internal class StandInDispatcherProvider : IDispatcherProvider

@@ -15,6 +15,8 @@ public partial class TellenorQuickConnectPage : ContentPage
     {
         InitializeComponent();
         BindingContext = viewModel;
+        // Each lock in range is shown as a tile, which finds the view model's OpenCommand.
+        QuickView.ItemTemplate = new DataTemplate(() => new TellenorLockTile(viewModel));
         this.ApplySafeAreaEdgeToScrollables();
     }
 

@@ -1,10 +1,10 @@
-using bLockPro_TELLENOR.ViewModels;
+using bLockShared.ViewModels;
 
 namespace bLockPro_TELLENOR.Views;
 
-public partial class TellenorQuickConnectPage : ContentPage
+public partial class TellenorLockTile : ContentView
 {
-    public TellenorQuickConnectPage(TellenorQuickConnectPageViewModel vm) : base()
+    public TellenorLockTile(QuickConnectPageViewModel vm) : base()
     {
         // Binding context is set first so XAML bindings resolve against the view model.
         this.BindingContext = vm;

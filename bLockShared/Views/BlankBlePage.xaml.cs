@@ -1,0 +1,12 @@
+using bLockShared.ViewModels;
+
+namespace bLockShared.Views;
+
+public partial class BlankBlePage : ContentPage
+{
+    public BlankBlePage(BlankBlePageViewModel viewModel)
+    {
+        InitializeComponent();
+        BindingContext = viewModel;
+    }
+}

@@ -1,0 +1,12 @@
+using bLockShared.ViewModels;
+
+namespace bLockShared.Views;
+
+public partial class NotificationPage : ContentPage
+{
+    public NotificationPage(NotificationPageViewModel viewModel)
+    {
+        InitializeComponent();
+        BindingContext = viewModel;
+    }
+}

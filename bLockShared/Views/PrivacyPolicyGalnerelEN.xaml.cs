@@ -1,0 +1,9 @@
+namespace bLockShared.Views;
+
+public partial class PrivacyPolicyGalnerelEN : ContentPage
+{
+    public PrivacyPolicyGalnerelEN()
+    {
+        InitializeComponent();
+    }
+}
