@@ -363,17 +363,43 @@ sealed partial class Api
         return Ok(connector);
     }
 
+    /// <summary>Keeps the device's push token for the signed-in user; a device registered again gets the new token.</summary>
     Result RegisterDevice(int scope)
     {
-        var device = Body();
-        device["deviceTokenId"] = store.NextId("deviceTokens");
-        device["user"] = Store.Summary(user, "userId", "userName", "email", "firstName", "lastName");
-        device["organisation"] = OrganisationSummary(scope);
-        store.All("deviceTokens").Add(device);
+        var body = Body();
+        var token = Required(body, "deviceToken");
+        var device = Device(scope, Bytes(body["deviceId"]) ?? throw new InvalidRequestException("deviceId", "The deviceId field is required."));
+        if (device == null)
+        {
+            device = new JsonObject { ["deviceTokenId"] = store.NextId("deviceTokens"), ["deviceId"] = body["deviceId"].DeepClone() };
+            device["user"] = Store.Summary(user, "userId", "userName", "email", "firstName", "lastName");
+            device["organisation"] = OrganisationSummary(scope);
+            store.All("deviceTokens").Add(device);
+        }
+        device["deviceToken"] = token;
         return new Result(200, null);
     }
 
-    Result RevokeDevice() => throw new NotImplementedException();
+    Result RevokeDevice()
+    {
+        var body = Body();
+        var device = Device(session.OrganisationId, Bytes(body["deviceId"]) ?? []);
+        if (device == null || (string)device["deviceToken"] != Required(body, "deviceToken")) return NotFound();
+        store.All("deviceTokens").Remove(device);
+        return new Result(200, null);
+    }
 
-    Result UpdateDevice() => throw new NotImplementedException();
+    Result UpdateDevice()
+    {
+        var body = Body();
+        var token = Required(body, "deviceToken");
+        var device = Device(session.OrganisationId, Bytes(body["deviceId"]) ?? []);
+        if (device == null) return NotFound();
+        device["deviceToken"] = token;
+        return new Result(200, null);
+    }
+
+    /// <summary>The signed-in user's registered device with this id.</summary>
+    JsonObject Device(int scope, byte[] deviceId) =>
+        store.Items("deviceTokens", scope).FirstOrDefault(d => (int?)d["user"]?["userId"] == session.UserId && Bytes(d["deviceId"]).SequenceEqual(deviceId));
 }

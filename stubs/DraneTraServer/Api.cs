@@ -157,6 +157,7 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
     Result Add(string collection, int scope)
     {
         var item = Incoming(collection, scope, store.All(collection).FirstOrDefault());
+        foreach (var (name, _) in item.Where(p => p.Value == null).ToList()) item.Remove(name);
         foreach (var (name, value) in Defaults(collection)) item[name] ??= value;
         item[Store.IdName(collection)] = store.NextId(collection);
         if (scope != 0) item["organisation"] = OrganisationSummary(scope);
@@ -194,7 +195,11 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
                 .Select(k => KeyValuePair.Create(k, body[k].DeepClone()))), manual: true);
         }
 
-        foreach (var (name, value) in body) item[name] = value?.DeepClone();
+        foreach (var (name, value) in body)
+        {
+            if (value == null) item.Remove(name);
+            else item[name] = value.DeepClone();
+        }
         if (collection == "accessControlUnits") store.PlaceLocks(item);
         Track(item);
         return Ok(item);
@@ -207,16 +212,22 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
     }
 
     /// <summary>
-    /// A body as the server keeps it: camelCase, no licence (only the licence server grants one,
-    /// and it refuses), and each list of ids ("userIds") or id ("userId") of another collection
-    /// joined by the items it names ("users", "user"). A value of another kind than the same
-    /// property of <paramref name="sample"/> is refused.
+    /// A body as the server keeps it: camelCase, the notification message's title and body in
+    /// the item, no licence (only the licence server grants one, and it refuses), and each list
+    /// of ids ("userIds") or id ("userId") of another collection joined by the items it names
+    /// ("users", "user"). A value of another kind than the same property of
+    /// <paramref name="sample"/> is refused. Add and update keep no null: an absent value reads
+    /// as the default, also where the item's type has no null.
     /// </summary>
     JsonObject Incoming(string collection, int scope, JsonObject sample)
     {
         var body = Body();
         if ((bool?)body["assignLicence"] == true) throw new InvalidRequestException("assignLicence", LicenceRefused);
         foreach (var name in new[] { "assignLicence", "isLicensed", "licence", "organisation", Store.IdName(collection) }) body.Remove(name);
+        if (body["notificationMessage"] is JsonObject message)
+        {
+            foreach (var (name, value) in message) body[name] = value?.DeepClone();
+        }
 
         foreach (var (name, value) in body.ToList())
         {

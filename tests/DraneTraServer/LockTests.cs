@@ -1,0 +1,123 @@
+using DraneTra.ClientLibrary;
+using DraneTra.ClientLibrary.API.v1;
+
+namespace BackEnd.Tests.DraneTraServer;
+
+/// <summary>003's unit, lock, lock group and access right classes against the server stand-in.</summary>
+public class LockTests
+{
+    private static byte[] Key(byte value) => Enumerable.Repeat(value, 16).ToArray();
+
+    [Fact]
+    public async Task Units_get_lock_ids_keep_keys_unless_asked_take_configured_keys_and_state_but_no_licence()
+    {
+        await using var server = await StandIn.StartAsync();
+        var api = new AccessControlUnitsApi(server.Communication);
+        var keys = new AccessControlUnitRequestOptions { IncludeKeys = true };
+
+        var added = (await api.AddAccessControlUnitAsync(1, new AddAccessControlUnitDto
+        {
+            Name = "Garage", SystemId = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, InstallationKey = Key(1), OfflineKey = Key(2), OnlineKey = Key(3),
+            Locks = { new AddAccessControlUnitDto.LockDto { Index = 0, Description = "Gate" }, new AddAccessControlUnitDto.LockDto { Index = 1, Description = "Side door" } },
+        })).Data;
+        var licence = await api.AssignLicenceToAccessControlUnitAsync(1, added.AccessControlUnitId);
+        await api.UpdateAccessControlUnitAsync(1, added.AccessControlUnitId, new UpdateAccessControlUnitDto { Name = "Garage east", OfflineKey = Key(9), Locks = { new() { LockId = 4, Index = 0, Description = "Gate" } } }, updateKeys: false);
+        var updated = (await api.GetAccessControlUnitAsync(1, added.AccessControlUnitId, keys)).Data;
+        var configuration = (await api.RequestHardwareConfigurationAsync(1, added.AccessControlUnitId, new RequestHardwareConfigurationDataDto { InstallationKey = Key(1), OfflineKey = Key(7), OnlineKey = Key(8), DeviceId = StandIn.DeviceId })).Data;
+        await api.ValidateHardwareChangeAsync(1, added.AccessControlUnitId, new ValidateHardwareChangeDto { RequestGuid = configuration.RequestValidationGuid });
+        var configured = (await api.GetAccessControlUnitAsync(1, added.AccessControlUnitId, keys)).Data;
+        var keyLogs = (await api.GetAccessControlUnitKeyLogsAsync(StandIn.Organisation, 0, 10, null, null)).Data;
+        await api.UpdateAccessControlUnitStateAsync(StandIn.Organisation, added.AccessControlUnitId, new UpdateAccessControlUnitStateDto { Timestamp = DateTime.UtcNow, BatteryLevel = 80 });
+        var state = (await api.GetAccessControlUnitStateAsync(StandIn.Organisation, added.AccessControlUnitId)).Data;
+
+        Assert.Equal(new[] { 4, 5 }, added.Locks.Select(l => l.LockId));
+        Assert.False(added.IsLicensed);
+        Assert.Equal(RequestError.BadRequest, licence.RequestError);
+        Assert.Equal(("Garage east", "Gate"), (updated.Name, updated.Locks.Single().Description));
+        Assert.Equal(Key(2), updated.OfflineKey);
+        Assert.Equal(0x02, configuration.ConfigureCommand[0]);
+        Assert.Equal(Key(7), configured.OfflineKey);
+        Assert.Equal(Key(8), configured.OnlineKey);
+        Assert.Equal(6, keyLogs.Total);
+        Assert.Equal(((byte?)80, (int?)1), (state.BatteryLevel, state.UpdatedBy.UserId));
+        Assert.Equal(RequestError.BadRequest, (await api.InvalidateHardwareChangeAsync(1, added.AccessControlUnitId, new ValidateHardwareChangeDto { RequestGuid = configuration.RequestValidationGuid })).RequestError);
+        Assert.True((await api.DeleteAccessControlUnitAsync(1, added.AccessControlUnitId)).Succeeded);
+        Assert.Equal(RequestError.ResourceNotFound, (await api.GetAccessControlUnitAsync(1, added.AccessControlUnitId)).RequestError);
+    }
+
+    [Fact]
+    public async Task Locks_are_those_of_the_units_and_keep_the_state_reported_for_them()
+    {
+        await using var server = await StandIn.StartAsync();
+        var api = new LocksApi(server.Communication);
+
+        var locks = (await api.GetLocksAsync(1, 0, 10)).Data;
+        var frontDoor = (await api.GetLockAsync(1, 1)).Data;
+        await api.UpdateLockStateAsync(StandIn.Organisation, Convert.ToHexString(StandIn.MainEntrance), 0, new UpdateLockStateDto { Timestamp = DateTime.UtcNow, IsOpen = true, IsUnlocked = true });
+        await api.UpdateLockStateAsync(StandIn.Organisation, 2, new UpdateLockStateDto { Timestamp = DateTime.UtcNow, IsUnlocked = false });
+        var state = (await api.GetLockStateAsync(StandIn.Organisation, 1)).Data;
+        var states = (await api.GetExtendedLockStatesAsync(StandIn.Organisation, 0, 10, new ExtendedLockStateRequestFilter { FreeTextSearch = "gate" }, null)).Data;
+
+        Assert.Equal(3, locks.Total);
+        Assert.Equal(("Front door", "Main entrance"), (frontDoor.Description, frontDoor.AccessControlUnit.Name));
+        Assert.Equal((true, true, "Anna Berg"), (state.IsOpen, state.IsUnlocked, state.UpdatedBy.DisplayName));
+        var gate = Assert.Single(states.Content);
+        Assert.Equal((2, Convert.ToHexString(StandIn.BikeStorage), false), (gate.LockId, gate.AccessControlUnitSystemIdHex, gate.IsUnlocked));
+    }
+
+    [Fact]
+    public async Task Lock_groups_name_their_locks()
+    {
+        await using var server = await StandIn.StartAsync();
+        var api = new LockGroupsApi(server.Communication);
+
+        var added = (await api.AddLockGroupAsync(1, new AddLockGroupDto { Name = "Outside", Description = "Doors to the street", LockIds = new[] { 1, 2 } })).Data;
+        await api.UpdateLockGroupAsync(1, added.LockGroupId, new UpdateLockGroupDto { Name = "Outer doors", Description = "Doors to the street", LockIds = new[] { 1 } });
+        var found = (await api.GetLockGroupsAsync(1, 0, 10, null, new LockGroupRequestFilter { FreeTextSearch = "outer" }, null)).Data;
+
+        Assert.Equal(new[] { "Front door", "Bike room gate" }, added.Locks.Select(l => l.Description));
+        Assert.Equal("Main entrance", found.Content.Single().Locks.Single().AccessControlUnit.Name);
+        Assert.True((await api.DeleteLockGroupAsync(1, added.LockGroupId)).Succeeded);
+        Assert.Equal(RequestError.ResourceNotFound, (await api.GetLockGroupAsync(1, added.LockGroupId)).RequestError);
+    }
+
+    [Fact]
+    public async Task An_access_right_gives_its_users_keys_to_its_locks_while_enabled()
+    {
+        await using var server = await StandIn.StartAsync();
+        var api = new AccessRightsApi(server.Communication);
+        var keys = new LockAccessApi(server.Communication);
+        Task<RequestError> ServerRoomKeyAsync() => keys.RequestKeyAsync(new LockAccessRequestDto { LockSystemId = StandIn.ServerRoom, DeviceId = StandIn.DeviceId }).ContinueWith(t => t.Result.RequestError);
+        AddAccessRightDto Right(string name) => new()
+        {
+            Name = name, Start = DateTime.UtcNow.AddDays(-1), End = DateTime.UtcNow.AddDays(1), OnMonday = true, OnTuesday = true, OnWednesday = true,
+            OnThursday = true, OnFriday = true, OnSaturday = true, OnSunday = true, UserIds = new[] { 1 }, Locks = new[] { new AddAccessRightDto.LockDto { LockId = 3 } },
+        };
+
+        var before = await ServerRoomKeyAsync();
+        var added = (await api.AddAccessRightAsync(1, Right("Server room"))).Data;
+        var granted = await ServerRoomKeyAsync();
+        await api.DisableAccessRightAsync(1, added.AccessRightId);
+        var disabled = await ServerRoomKeyAsync();
+        await api.EnableAccessRightAsync(1, added.AccessRightId);
+        var updated = (await api.UpdateAccessRightAsync(1, added.AccessRightId, new UpdateAccessRightDto { Name = "Server room", Start = DateTime.UtcNow.AddDays(-2), End = DateTime.UtcNow.AddDays(-1), UserIds = new[] { 1 } })).Data;
+        var expired = await ServerRoomKeyAsync();
+        var found = (await api.GetAccessRightsAsync(1, 0, 10, null, new AccessRightRequestFilter { FreeTextSearch = "server" }, null)).Data;
+
+        Assert.Equal((RequestError.Forbidden, RequestError.None, RequestError.Forbidden, RequestError.Forbidden), (before, granted, disabled, expired));
+        Assert.Equal(("anna.berg", false), (updated.Users.Single().UserName, updated.IsDisabled));
+        Assert.Equal(added.AccessRightId, found.Content.Single().AccessRightId);
+        Assert.True((await api.DeleteAccessRightAsync(1, added.AccessRightId)).Succeeded);
+        Assert.Equal(RequestError.ResourceNotFound, (await api.GetAccessRightAsync(1, added.AccessRightId)).RequestError);
+    }
+
+    [Fact]
+    public async Task No_unit_is_connected_online()
+    {
+        await using var server = await StandIn.StartAsync();
+        var api = new ConnectedAccessControlUnitsApi(server.Communication);
+
+        Assert.Equal(0, (await api.GetConnectedAccessControlUnitsAsync(1, 0, 10)).Data.Total);
+        Assert.Equal(RequestError.ResourceNotFound, (await api.GetConnectedAccessControlUnitAsync(1, BitConverter.ToUInt64(StandIn.MainEntrance))).RequestError);
+    }
+}
