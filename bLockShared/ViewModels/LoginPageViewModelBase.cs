@@ -98,8 +98,9 @@ namespace bLockShared.ViewModels
                     return;
                 }
 
-                await Shell.Current.GoToAsync("//tabs/quick");
+                // The tabs start hidden, and a hidden tab can't be navigated to.
                 (Shell.Current as IAppShellBase)?.UpdateTabs();
+                await Shell.Current.GoToAsync("//tabs/quick");
             }
             finally
             {

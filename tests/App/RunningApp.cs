@@ -1,6 +1,10 @@
 using Android.Content;
 using Android.Runtime;
+using BackEnd.Tests.DraneTraServer;
 using bLockPro_TELLENOR;
+using bLockPro_TELLENOR.ViewModels;
+using bLockShared.Models;
+using bLockShared.Services;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls;
 
@@ -18,7 +22,7 @@ public class AppCollection
 /// Starts the app as the Android system does, MainApplication and then MainActivity, with HOME at a folder of its
 /// own; disposing leaves the app (the window stops).
 /// </summary>
-public sealed class RunningApp : IDisposable
+internal sealed class RunningApp : IDisposable
 {
     public RunningApp(string invitePath = null, Action<string> prepareHome = null)
     {
@@ -45,6 +49,24 @@ public sealed class RunningApp : IDisposable
     public Shell Shell => (Shell)Activity.Window.Page;
 
     public T Get<T>() => Application.Services.GetRequiredService<T>();
+
+    /// <summary>
+    /// Imports the server stand-in's organisation from a QR code's JSON and signs in on the login page, as a
+    /// user would.
+    /// </summary>
+    public async Task<OrganisationData> SignInAsync(StandIn server, string userName = "anna.berg", string password = "Door-2026!")
+    {
+        var settings = Get<IApplicationSettings>();
+        Assert.True(settings.TryToImportQrCode(
+            $"{{\"Guid\":\"{StandIn.Organisation}\",\"Name\":\"Stand-in\",\"ApiUrl\":\"{server.BaseUrl}\",\"ApiRev\":\"1.0\",\"HubsUrl\":\"{server.BaseUrl}/hubs\"}}"));
+        var login = Get<LoginPageViewModel>();
+        login.AppearingCommand.Execute(null);
+        login.SelectedOrganisation = settings.Organisations.Last();
+        login.Username = userName;
+        login.Password = password;
+        await login.LoginCommand.ExecuteAsync(null);
+        return login.SelectedOrganisation;
+    }
 
     public void Dispose()
     {
