@@ -11,15 +11,77 @@ namespace Plugin.LocalNotification
 
     public class LocalNotificationCenter
     {
+        private readonly List<NotificationRequest> pending = new();
+        private readonly List<NotificationRequest> delivered = new();
+
         public static LocalNotificationCenter Current { get; } = new();
 
         public event NotificationActionTappedEventHandler? NotificationActionTapped;
 
-        public bool CancelAll() => true;
+        /// <summary>Shows the notification now, or keeps it pending until its scheduled time.</summary>
+        public Task<bool> Show(NotificationRequest request)
+        {
+            lock (pending)
+            {
+                (request.Schedule?.NotifyTime > DateTime.Now ? pending : delivered).Add(request);
+            }
 
-        public bool ClearAll() => true;
+            return Task.FromResult(true);
+        }
+
+        public Task<IList<NotificationRequest>> GetPendingNotificationList()
+        {
+            lock (pending)
+            {
+                return Task.FromResult<IList<NotificationRequest>>(pending.ToList());
+            }
+        }
+
+        public Task<IList<NotificationRequest>> GetDeliveredNotificationList()
+        {
+            lock (pending)
+            {
+                return Task.FromResult<IList<NotificationRequest>>(delivered.ToList());
+            }
+        }
+
+        /// <summary>Cancels the pending notifications.</summary>
+        public bool CancelAll()
+        {
+            lock (pending)
+            {
+                pending.Clear();
+            }
+
+            return true;
+        }
+
+        /// <summary>Clears the shown notifications.</summary>
+        public bool ClearAll()
+        {
+            lock (pending)
+            {
+                delivered.Clear();
+            }
+
+            return true;
+        }
 
         public void OnNotificationActionTapped(NotificationActionEventArgs e) => NotificationActionTapped?.Invoke(e);
+    }
+
+    public class NotificationRequest
+    {
+        public int NotificationId { get; set; }
+
+        public string Title { get; set; } = "";
+
+        public NotificationRequestSchedule? Schedule { get; set; }
+    }
+
+    public class NotificationRequestSchedule
+    {
+        public DateTime? NotifyTime { get; set; }
     }
 }
 

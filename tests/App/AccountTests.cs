@@ -1,0 +1,143 @@
+using BackEnd.Tests.DraneTraServer;
+using bLockPro_TELLENOR.Views;
+using bLockShared.Popups;
+using bLockShared.Services;
+using bLockShared.ViewModels;
+using bLockShared.Views;
+using DraneTra.ClientLibrary;
+using DraneTra.ClientLibrary.API.v1;
+using Plugin.LocalNotification;
+using Plugin.LocalNotification.EventArgs;
+
+namespace BackEnd.Tests.App;
+
+[Collection("App")]
+public class AccountTests
+{
+    [Fact]
+    public async Task AccountTabShowsTheSignedInUserAndAbout()
+    {
+        await using var server = await StandIn.StartAsync();
+        using var app = new RunningApp();
+        await app.SignInAsync(server);
+
+        await app.Shell.GoToAsync("//tabs/account");
+
+        var account = Assert.IsType<AccountPage>(app.Shell.CurrentPage).BindingContext as AccountPageViewModel;
+        Assert.Equal(("Anna Berg", "anna.berg@tellenor.example", "TELLENOR Deployment", "Your user has no licence."),
+            (account!.Name, account.Email, account.Organisation, account.Licence));
+        await account.AboutCommand.ExecuteAsync(null);
+        var about = Assert.IsType<AboutPopup>(app.Shell.Navigation.ModalStack.Last()).BindingContext as AboutPopupViewModel;
+        Assert.Equal("Northwind Smart Access Key", about!.AboutAppName);
+        await about.CloseCommand.ExecuteAsync(null);
+        Assert.Empty(app.Shell.Navigation.ModalStack);
+    }
+
+    [Theory]
+    [InlineData("OwnUserGroupsPage", "Facility staff")]
+    [InlineData("OwnUserRolesPage", "Lock user")]
+    public async Task GroupsAndRolesPagesShowTheUsersOwn(string route, string expected)
+    {
+        await using var server = await StandIn.StartAsync();
+        using var app = new RunningApp();
+        await app.SignInAsync(server);
+
+        await app.Get<AccountPageViewModel>().NavigateCommand.ExecuteAsync(route);
+
+        var shown = app.Shell.CurrentPage.BindingContext switch
+        {
+            OwnUserGroupsPageViewModel groups => groups.UserGroups.Select(g => g.Name),
+            OwnUserRolesPageViewModel roles => roles.OrganisationRoles.Select(r => r.Name),
+            _ => null,
+        };
+        Assert.Equal(new[] { expected }, shown);
+    }
+
+    [Fact]
+    public async Task AccessLogsPageShowsTheUsersLogsAPageAtATime()
+    {
+        await using var server = await StandIn.StartAsync();
+        using var app = new RunningApp();
+        await app.SignInAsync(server);
+        for (var i = 0; i <= OwnAccessLogsPageViewModel.PageSize; i++)
+        {
+            var added = await app.Get<ILockAccessLogsApi>().AddLockAccessLogAsync(1, new AddLockAccessLogDto
+            {
+                Timestamp = DateTime.UtcNow, Action = LockAccessAction.Unlocked, LockSystemId = StandIn.MainEntrance, DeviceId = app.Get<IDeviceInfoService>().DeviceId,
+            });
+            Assert.True(added.Succeeded);
+        }
+
+        await app.Get<AccountPageViewModel>().NavigateCommand.ExecuteAsync("OwnAccessLogsPage");
+        var logs = Assert.IsType<OwnAccessLogsPage>(app.Shell.CurrentPage).BindingContext as OwnAccessLogsPageViewModel;
+        await logs!.AppearingCommand.ExecutionTask!;
+
+        Assert.Equal((OwnAccessLogsPageViewModel.PageSize, true), (logs.Logs.Count, logs.HasMore));
+        await logs.LoadMoreCommand.ExecuteAsync(null);
+        Assert.Equal((OwnAccessLogsPageViewModel.PageSize + 1, false), (logs.Logs.Count, logs.HasMore));
+        Assert.All(logs.Logs, log => Assert.Equal(("Front door", "anna.berg"), (log.Lock.Description, log.User.UserName)));
+    }
+
+    [Fact]
+    public async Task NotificationsTabShowsTheUsersNotifications()
+    {
+        await using var server = await StandIn.StartAsync();
+        using var app = new RunningApp();
+        await app.SignInAsync(server);
+
+        await app.Shell.GoToAsync("//tabs/notifications");
+        var notifications = Assert.IsType<NotificationPage>(app.Shell.CurrentPage).BindingContext as NotificationPageViewModel;
+        await notifications!.AppearingCommand.ExecutionTask!;
+
+        Assert.Equal(new[] { "Welcome" }, notifications.Notifications.Select(n => n.Title));
+    }
+
+    [Fact]
+    public async Task AccessibleLocksPagesShowTheLocksTheUserMayOpenAndOnesDetails()
+    {
+        await using var server = await StandIn.StartAsync();
+        using var app = new RunningApp();
+        await app.SignInAsync(server);
+
+        await app.Get<AccountPageViewModel>().NavigateCommand.ExecuteAsync("OwnAccessibleLocksListPage");
+        var list = Assert.IsType<OwnAccessibleLocksListPage>(app.Shell.CurrentPage).BindingContext as OwnAccessibleLocksListPageViewModel;
+        Assert.Equal(new[] { "Front door", "Bike room gate" }, list!.Locks.Select(l => l.Lock.Description));
+
+        await list.ShowDetailsCommand.ExecuteAsync(list.Locks[0]);
+        var details = Assert.IsType<OwnAccessibleLocksDetailsPage>(app.Shell.CurrentPage).BindingContext as OwnAccessibleLocksDetailsPageViewModel;
+        Assert.Equal(("Main entrance", Convert.ToHexString(StandIn.MainEntrance)), (details!.AccessibleLock!.Unit.Name, details.AccessibleLock.SystemId));
+    }
+
+    [Fact]
+    public async Task SignOutForgetsTheUserAndReturnsToTheLoginPage()
+    {
+        await using var server = await StandIn.StartAsync();
+        using var app = new RunningApp();
+        await app.SignInAsync(server);
+
+        await app.Get<AccountPageViewModel>().SignOutCommand.ExecuteAsync(null);
+
+        Assert.IsType<LoginPage>(app.Shell.CurrentPage);
+        Assert.Null(app.Get<ISynchronizationService>().CurrentUser);
+        Assert.Equal(RequestError.Unauthorized, (await app.Get<IMeApi>().GetMeAsync(StandIn.Organisation)).RequestError);
+    }
+
+    [Theory]
+    [InlineData(true, false, true)]
+    [InlineData(false, true, true)]
+    [InlineData(false, false, false)]
+    public async Task TapOrDismissalOfANotificationCancelsAndClearsThem(bool tapped, bool dismissed, bool cleared)
+    {
+        using var app = new RunningApp();
+        var center = LocalNotificationCenter.Current;
+        var pending = new NotificationRequest { NotificationId = 1, Schedule = new NotificationRequestSchedule { NotifyTime = DateTime.Now.AddHours(1) } };
+        var shown = new NotificationRequest { NotificationId = 2 };
+        await center.Show(pending);
+        await center.Show(shown);
+
+        center.OnNotificationActionTapped(new NotificationActionEventArgs { IsTapped = tapped, IsDismissed = dismissed });
+
+        Assert.Equal(!cleared, (await center.GetPendingNotificationList()).Contains(pending));
+        Assert.Equal(!cleared, (await center.GetDeliveredNotificationList()).Contains(shown));
+    }
+}
