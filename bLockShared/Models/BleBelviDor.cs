@@ -31,9 +31,13 @@ namespace bLockShared.Models
         /// <summary>Signal strength from 0 (none) to 4 (full).</summary>
         [ObservableProperty] private int rssiLevel;
 
+        /// <summary>The lock's GetState reports no battery, so BatteryEnabled stays false and the level unset.</summary>
         [ObservableProperty] private int batteryLevel;
 
         [ObservableProperty] private bool batteryEnabled;
+
+        /// <summary>When a scan last found the lock.</summary>
+        public DateTimeOffset LastSeen { get; set; }
 
         [ObservableProperty]
         [NotifyPropertyChangedFor(nameof(IsNotOpen))]

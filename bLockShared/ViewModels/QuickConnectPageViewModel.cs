@@ -1,3 +1,4 @@
+using bLockShared.Localization;
 using bLockShared.Models;
 using bLockShared.Services;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -14,12 +15,24 @@ namespace bLockShared.ViewModels
         [ObservableProperty] private bool isBusyQuick;
         [ObservableProperty] private bool isBusyLegacy;
 
+        /// <summary>The lock whose details are shown (LockAccessPage, DeviceSettingsPage).</summary>
+        [ObservableProperty] private BleBelviDor? selectedLock;
+
+        /// <summary>Why the last lock did not open.</summary>
+        [ObservableProperty]
+        [NotifyPropertyChangedFor(nameof(ErrorMessageVisible))]
+        private string errorMessage = "";
+
+        private CancellationTokenSource? connecting;
+
         public QuickConnectPageViewModel(BaseServices baseServices, IBleCommunicationService bleCommunicationService) : base(baseServices)
         {
             BleCommunicationService = bleCommunicationService;
         }
 
         public IBleCommunicationService BleCommunicationService { get; }
+
+        public bool ErrorMessageVisible => !string.IsNullOrEmpty(ErrorMessage);
 
         [RelayCommand]
         private Task Appearing() => BleCommunicationService.ScanAsync();
@@ -41,12 +54,46 @@ namespace bLockShared.ViewModels
         }
 
         [RelayCommand]
-        private Task Open(BleBelviDor? bleLock) => Task.CompletedTask;
+        private async Task Open(BleBelviDor? bleLock)
+        {
+            if (bleLock == null)
+            {
+                return;
+            }
+
+            var legacy = BaseServices.SynchronizationService.LegacyMode;
+            IsBusyQuick = !legacy;
+            IsBusyLegacy = legacy;
+            ErrorMessage = "";
+            connecting = new CancellationTokenSource();
+            try
+            {
+                var reason = await BleCommunicationService.OpenAsync(bleLock, connecting.Token);
+                ErrorMessage = reason == null ? "" : AppResources.Get(reason);
+            }
+            finally
+            {
+                IsBusyQuick = IsBusyLegacy = false;
+            }
+        }
 
         [RelayCommand]
-        private Task CancelConnection() => BleCommunicationService.DisconnectAsync();
+        private Task CancelConnection()
+        {
+            connecting?.Cancel();
+            return BleCommunicationService.DisconnectAsync();
+        }
 
         [RelayCommand]
-        private Task ShowDetails(BleBelviDor? bleLock) => Task.CompletedTask;
+        private async Task ShowDetails(BleBelviDor? bleLock)
+        {
+            if (bleLock == null)
+            {
+                return;
+            }
+
+            SelectedLock = bleLock;
+            await Shell.Current.GoToAsync("LockAccessPage");
+        }
     }
 }
