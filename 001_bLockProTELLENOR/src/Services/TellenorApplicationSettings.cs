@@ -84,7 +84,7 @@ namespace bLockPro_TELLENOR.Services
                     Organisations.Clear();
 
                     // A null or empty JSON document makes loadedSettings null; the throw is
-                    // swallowed below, leaving Organisations cleared.
+                    // caught below, which then adds the deployment organisation.
                     foreach (OrganisationData organisation in loadedSettings!.Organisations)
                     {
                         // On iOS a stored absolute logo path is rebuilt under the current settings
@@ -138,6 +138,7 @@ namespace bLockPro_TELLENOR.Services
             }
             catch (Exception)
             {
+                AddDeploymentOrganisation();
             }
             finally { OrganisationsLoaded = true; }
         }
@@ -155,6 +156,7 @@ namespace bLockPro_TELLENOR.Services
                        "#6A93C8", "#5080BF", "#316BB5", "#2B5C9A", "#254F83", "logo_main.png", "Example Fittings GmbH & Co. KG", "Musterstraße 1\r\n12345 Musterstadt\r\nDeutschland", "info@tellenor.example", "https://www.tellenor.example");
 
                     Organisations.Add(orga1);
+                    orga1.PropertyChanged += Organisation_PropertyChanged;
 
                     SaveSettings();
 
@@ -328,10 +330,11 @@ namespace bLockPro_TELLENOR.Services
                     // deletes its local data folder. The same Guid on a different ApiUrl is added
                     // as a separate entry.
                     var existingOrga = Organisations.FirstOrDefault(x => x.Guid == data.Guid && x.ApiUrl == data.ApiUrl);
+                    var wasFavorite = existingOrga?.IsFavorite == true;
 
                     if (existingOrga != null)
                     {
-                        var wasFavorite = existingOrga.IsFavorite;
+                        existingOrga.PropertyChanged -= Organisation_PropertyChanged;
 
                         IOTools.DeleteFolder(Path.Combine(_organisationDataDirectory.FullName, existingOrga.LocalIdentifier));
 
@@ -367,7 +370,7 @@ namespace bLockPro_TELLENOR.Services
                         organisationFullName: data.OrganisationName,
                         organisationAddress: data.OrganisationAddress,
                         organisationEmail: data.OrganisationEmail,
-                        organisationWebsite: data.OrganisationWebsite);
+                        organisationWebsite: data.OrganisationWebsite) { IsFavorite = wasFavorite };
 
                     Organisations.Add(newOrga);
                     // Subscribed after Add so later edits to this organisation are also persisted.
@@ -401,10 +404,11 @@ namespace bLockPro_TELLENOR.Services
                 }
 
                 var existingOrga = Organisations.FirstOrDefault(x => x.Guid == data.Guid && x.ApiUrl == data.ApiUrl);
+                var wasFavorite = existingOrga?.IsFavorite == true;
 
                 if (existingOrga != null)
                 {
-                    var wasFavorite = existingOrga.IsFavorite;
+                    existingOrga.PropertyChanged -= Organisation_PropertyChanged;
 
                     IOTools.DeleteFolder(Path.Combine(_organisationDataDirectory.FullName, existingOrga.LocalIdentifier));
 
@@ -438,7 +442,7 @@ namespace bLockPro_TELLENOR.Services
                     organisationFullName: data.OrganisationName,
                     organisationAddress: data.OrganisationAddress,
                     organisationEmail: data.OrganisationEmail,
-                    organisationWebsite: data.OrganisationWebsite);
+                    organisationWebsite: data.OrganisationWebsite) { IsFavorite = wasFavorite };
 
                 Organisations.Add(newOrga);
                 newOrga.PropertyChanged += Organisation_PropertyChanged;
