@@ -14,7 +14,7 @@ namespace bLockShared.Services
         /// </summary>
         Task<AcquireTokenResult> SignInAsync(OrganisationData organisation, string userNameOrEmail, string password);
 
-        /// <summary>Clears the tokens.</summary>
+        /// <summary>Signs out: clears the tokens, forgets the signed-in user and returns to the login page.</summary>
         Task SignOutAsync();
 
         Task<ApiRequestResult> ChangePasswordAsync(string currentPassword, string newPassword);
@@ -27,12 +27,14 @@ namespace bLockShared.Services
         private readonly ICommunicationService communicationService;
         private readonly IAuthenticationApi authenticationApi;
         private readonly IDeviceInfoService deviceInfoService;
+        private readonly ISynchronizationService synchronizationService;
 
-        public AuthenticationService(ICommunicationService communicationService, IAuthenticationApi authenticationApi, IDeviceInfoService deviceInfoService)
+        public AuthenticationService(ICommunicationService communicationService, IAuthenticationApi authenticationApi, IDeviceInfoService deviceInfoService, ISynchronizationService synchronizationService)
         {
             this.communicationService = communicationService;
             this.authenticationApi = authenticationApi;
             this.deviceInfoService = deviceInfoService;
+            this.synchronizationService = synchronizationService;
         }
 
         public OrganisationData? Organisation { get; private set; }
@@ -56,6 +58,8 @@ namespace bLockShared.Services
             }
 
             Organisation = null;
+            synchronizationService.Clear();
+            await Shell.Current.GoToAsync("//LoginPage");
         }
 
         public Task<ApiRequestResult> ChangePasswordAsync(string currentPassword, string newPassword) =>
