@@ -42,16 +42,11 @@ namespace bLockShared.ViewModels
         private Task Navigate(string route) => Shell.Current.GoToAsync(route);
 
         [RelayCommand]
-        private async Task SignOut()
-        {
-            await authenticationService.SignOutAsync();
-            BaseServices.SynchronizationService.Clear();
-            await Shell.Current.GoToAsync("//LoginPage");
-        }
+        private Task SignOut() => authenticationService.SignOutAsync();
 
         [RelayCommand]
         private Task ChangePassword() =>
-            Shell.Current.Navigation.PushModalAsync(new ContentPage { BindingContext = ServiceHelper.GetService<ChangePasswordPopupViewModel>() });
+            Shell.Current.Navigation.PushModalAsync(new ChangePasswordPopup(ServiceHelper.GetService<ChangePasswordPopupViewModel>()));
 
         [RelayCommand]
         private Task About() => Shell.Current.Navigation.PushModalAsync(new AboutPopup(ServiceHelper.GetService<AboutPopupViewModel>()));
