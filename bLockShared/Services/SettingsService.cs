@@ -12,9 +12,6 @@ namespace bLockShared.Services
         /// <summary>Keep the user name and the sign-in for the next start.</summary>
         bool RememberMe { get; set; }
 
-        /// <summary>Sign in again with the kept sign-in after a finger is accepted.</summary>
-        bool UseBiometricAuthentication { get; set; }
-
         string? UserName { get; set; }
 
         /// <summary>The kept sign-in's password; kept only with RememberMe.</summary>
@@ -34,7 +31,6 @@ namespace bLockShared.Services
         private static string FilePath => Path.Combine(AppFolder.Path, "AppSettings.json");
 
         [ObservableProperty] private bool rememberMe;
-        [ObservableProperty] private bool useBiometricAuthentication;
         [ObservableProperty] private string? userName;
         [ObservableProperty] private string? password;
         [ObservableProperty] private string? organisationIdentifier;
