@@ -7,14 +7,15 @@ namespace Plugin.Fingerprint
 {
     public static class CrossFingerprint
     {
-        private static Func<object>? activityResolver;
-
         public static IFingerprint Current { get; } = new FingerprintReader();
 
         /// <summary>Not in the package: whether the phone has a reader with an enrolled finger (a test sets it).</summary>
         public static bool ReaderAvailable { get; set; }
 
-        public static void SetCurrentActivityResolver(Func<object> resolver) => activityResolver = resolver;
+        /// <summary>The prompt would show over this activity; with no screen, no prompt is shown.</summary>
+        public static void SetCurrentActivityResolver(Func<object> resolver)
+        {
+        }
 
         private sealed class FingerprintReader : IFingerprint
         {
