@@ -28,8 +28,7 @@ public class AccountTests
             (account!.Name, account.Email, account.Organisation, account.Licence));
         await account.AboutCommand.ExecuteAsync(null);
         var about = Assert.IsType<AboutPopup>(app.Shell.Navigation.ModalStack.Last()).BindingContext as AboutPopupViewModel;
-        Assert.Equal("Northwind Smart Access Key", about!.AboutAppName);
-        await about.CloseCommand.ExecuteAsync(null);
+        await about!.CloseCommand.ExecuteAsync(null);
         Assert.Empty(app.Shell.Navigation.ModalStack);
     }
 

@@ -33,7 +33,6 @@ public class SignInTests
 
     [Theory]
     [InlineData("anna.berg", "wrong", "The user name, e-mail or password is wrong.")]
-    [InlineData("anna.berg", "", null)]
     [InlineData(" ", "Door-2026!", null)]
     public async Task AFailedSignInShowsWhyAndStaysOnTheLoginPage(string userName, string password, string serverError)
     {

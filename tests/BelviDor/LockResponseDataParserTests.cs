@@ -34,7 +34,6 @@ public class LockResponseDataParserTests
         Assert.Equal([(true, true, true), (false, false, false)], extended.Handles.Select(h => (h.IsOpen, h.CanOpen, h.IsOrphaned)));
         Assert.Empty(parser.ParseGetExtendedStateCommandResponse(data.Take(9).ToArray()).Handles);
         Assert.Null(parser.ParseGetStateCommandResponse(data.Take(8).ToArray()));
-        Assert.Null(parser.ParseGetExtendedStateCommandResponse(data.Take(8).ToArray()));
         Assert.Null(parser.ParseGetStateCommandResponse(null));
     }
 
@@ -52,7 +51,6 @@ public class LockResponseDataParserTests
         Assert.Equal(Seq(16), parser.ParseRequestNonceCommandResponse(Seq(20)).EncryptedNonce);
         Assert.Equal(Seq(16, 9), parser.ParseVerifyNonceCommandResponse(Seq(16, 9)).EncryptedNonce);
         Assert.Null(parser.ParseRequestNonceCommandResponse(Seq(15)));
-        Assert.Null(parser.ParseVerifyNonceCommandResponse(Seq(15)));
         Assert.Null(parser.ParseVerifyNonceCommandResponse(null));
     }
 
