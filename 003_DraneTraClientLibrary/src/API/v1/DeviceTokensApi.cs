@@ -1,10 +1,12 @@
-using DraneTra.ClientLibrary.Resources;
-using System;
-using System.Threading;
-using System.Threading.Tasks;
-
 namespace DraneTra.ClientLibrary.API.v1
 {
+    using DraneTra.ClientLibrary.Resources;
+
+    using System;
+    using System.Net.Http;
+    using System.Threading;
+    using System.Threading.Tasks;
+
     /// <summary>
     /// Registers a device with its push token in an organisation.
     /// </summary>
@@ -34,36 +36,88 @@ namespace DraneTra.ClientLibrary.API.v1
 
     /// <summary>
     /// Version 1.0 client for device tokens; revoke and update are not scoped to an organisation.
-    /// Each call POSTs its body with the token and returns no data.
+    /// Each call POSTs its body with the token and returns no data; it throws only for a null dto.
     /// </summary>
     public class DeviceTokensApi : ApiBase, IDeviceTokensApi
     {
-        public DeviceTokensApi(ICommunicationService communicationService) : base(communicationService, new ApiVersion(1, 0)) { }
+        public DeviceTokensApi(ICommunicationService communicationService) : base(communicationService, new ApiVersion(1, 0))
+        {
+        }
 
-        public Task<ApiRequestResult> RegisterDeviceAsync(int organisationId, RegisterDeviceDto dto, CancellationToken cancellationToken = default)
-            => PostAsync(FormatResourceUrl("organisation/{0}/devicetokens", organisationId), dto, cancellationToken);
-
-        public Task<ApiRequestResult> RevokeTokenAsync(RevokeDeviceTokenDto dto, CancellationToken cancellationToken = default)
-            => PostAsync(FormatResourceUrl("devicetokens/revoke"), dto, cancellationToken);
-
-        public Task<ApiRequestResult> UpdateTokenAsync(UpdateDeviceTokenDto dto, CancellationToken cancellationToken = default)
-            => PostAsync(FormatResourceUrl("devicetokens/update"), dto, cancellationToken);
-
-        private async Task<ApiRequestResult> PostAsync<T>(string resource, T dto, CancellationToken cancellationToken)
+        public async Task<ApiRequestResult> RegisterDeviceAsync(int organisationId, RegisterDeviceDto dto, CancellationToken cancellationToken = default)
         {
             if (dto is null)
+            {
                 throw new ArgumentNullException(nameof(dto));
+            }
 
             try
             {
-                var response = await communicationService.PostAsJsonAsync(resource, dto, cancellationToken).ConfigureAwait(false);
-
+                HttpResponseMessage response = await communicationService.PostAsJsonAsync(FormatResourceUrl("organisation/{0}/devicetokens", organisationId), dto, cancellationToken).ConfigureAwait(false);
                 if (response.IsSuccessStatusCode)
+                {
                     return ApiRequestResult.Ok();
+                }
+                else
+                {
+                    RequestError requestError = response.StatusCodeToRequestError();
+                    ValidationProblemDetails problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
+                    return ApiRequestResult.Error(requestError, problemDetails);
+                }
+            }
+            catch (Exception ex)
+            {
+                return ApiRequestResult.Error(ex);
+            }
+        }
 
-                var error = response.StatusCodeToRequestError();
-                var problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
-                return ApiRequestResult.Error(error, problemDetails);
+        public async Task<ApiRequestResult> RevokeTokenAsync(RevokeDeviceTokenDto dto, CancellationToken cancellationToken = default)
+        {
+            if (dto is null)
+            {
+                throw new ArgumentNullException(nameof(dto));
+            }
+
+            try
+            {
+                HttpResponseMessage response = await communicationService.PostAsJsonAsync(FormatResourceUrl("devicetokens/revoke"), dto, cancellationToken).ConfigureAwait(false);
+                if (response.IsSuccessStatusCode)
+                {
+                    return ApiRequestResult.Ok();
+                }
+                else
+                {
+                    RequestError requestError = response.StatusCodeToRequestError();
+                    ValidationProblemDetails problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
+                    return ApiRequestResult.Error(requestError, problemDetails);
+                }
+            }
+            catch (Exception ex)
+            {
+                return ApiRequestResult.Error(ex);
+            }
+        }
+
+        public async Task<ApiRequestResult> UpdateTokenAsync(UpdateDeviceTokenDto dto, CancellationToken cancellationToken = default)
+        {
+            if (dto is null)
+            {
+                throw new ArgumentNullException(nameof(dto));
+            }
+
+            try
+            {
+                HttpResponseMessage response = await communicationService.PostAsJsonAsync(FormatResourceUrl("devicetokens/update"), dto, cancellationToken).ConfigureAwait(false);
+                if (response.IsSuccessStatusCode)
+                {
+                    return ApiRequestResult.Ok();
+                }
+                else
+                {
+                    RequestError requestError = response.StatusCodeToRequestError();
+                    ValidationProblemDetails problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
+                    return ApiRequestResult.Error(requestError, problemDetails);
+                }
             }
             catch (Exception ex)
             {

@@ -1,13 +1,15 @@
-using DraneTra.ClientLibrary.Extensions;
-using DraneTra.ClientLibrary.Resources;
-using System;
-using System.Collections.Generic;
-using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
-
 namespace DraneTra.ClientLibrary.API.v1
 {
+    using DraneTra.ClientLibrary.Extensions;
+    using DraneTra.ClientLibrary.Resources;
+
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Net.Http;
+    using System.Threading;
+    using System.Threading.Tasks;
+
     /// <summary>
     /// Version 1.0 client for lock access logs of an organisation; unlike asset logs, clients add
     /// entries too.
@@ -28,14 +30,17 @@ namespace DraneTra.ClientLibrary.API.v1
 
             try
             {
-                var response = await communicationService.PostAsJsonAsync(FormatResourceUrl("organisation/{0}/lockaccesslogs", organisationId), dto, cancellationToken).ConfigureAwait(false);
-
+                HttpResponseMessage response = await communicationService.PostAsJsonAsync(FormatResourceUrl("organisation/{0}/lockaccesslogs", organisationId), dto, cancellationToken).ConfigureAwait(false);
                 if (response.IsSuccessStatusCode)
+                {
                     return ApiRequestResult<LockAccessLogDto>.Ok(await response.DeserializeJsonContent<LockAccessLogDto>());
-
-                var error = response.StatusCodeToRequestError();
-                var problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
-                return ApiRequestResult<LockAccessLogDto>.Error(error, problemDetails);
+                }
+                else
+                {
+                    RequestError requestError = response.StatusCodeToRequestError();
+                    ValidationProblemDetails problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
+                    return ApiRequestResult<LockAccessLogDto>.Error(requestError, problemDetails);
+                }
             }
             catch (Exception ex)
             {
@@ -63,7 +68,7 @@ namespace DraneTra.ClientLibrary.API.v1
 
         public async Task<ApiRequestResult<PageDto<LockAccessLogDto>>> GetLockAccessLogsAsync(int organisationId, int pageIndex, int pageSize, LockAccessLogRequestOptions options, LockAccessLogRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
         {
-            var queryParameters = new List<QueryParameter>
+            List<QueryParameter> queryParameters = new List<QueryParameter>
             {
                 new QueryParameter("pageIndex", pageIndex),
                 new QueryParameter("pageSize", pageSize),
@@ -86,7 +91,7 @@ namespace DraneTra.ClientLibrary.API.v1
                 return new List<QueryParameter>();
             }
 
-            var queryParameters = new List<QueryParameter>
+            List<QueryParameter> queryParameters = new List<QueryParameter>
             {
                 new QueryParameter("search", filter.FreeTextSearch.ToNullIfEmpty()),
                 new QueryParameter("lockDescription", filter.LockDescription.ToNullIfEmpty()),

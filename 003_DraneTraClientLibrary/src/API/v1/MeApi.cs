@@ -1,12 +1,14 @@
-using DraneTra.ClientLibrary.Extensions;
-using DraneTra.ClientLibrary.Resources;
-using System;
-using System.Collections.Generic;
-using System.Threading;
-using System.Threading.Tasks;
-
 namespace DraneTra.ClientLibrary.API.v1
 {
+    using DraneTra.ClientLibrary.Extensions;
+    using DraneTra.ClientLibrary.Resources;
+
+    using System;
+    using System.Collections.Generic;
+    using System.Net.Http;
+    using System.Threading;
+    using System.Threading.Tasks;
+
     /// <summary>
     /// Request body for the calling user's access data: the access control units to fetch it for.
     /// </summary>
@@ -35,47 +37,26 @@ namespace DraneTra.ClientLibrary.API.v1
     /// </summary>
     public class MeApi : ApiBase, IMeApi
     {
-        public MeApi(ICommunicationService communicationService) : base(communicationService, new ApiVersion(1, 0)) { }
-
-        public Task<ApiRequestResult<MeDto>> GetMeAsync(int organisationId, CancellationToken cancellationToken = default) => GetMe(organisationId, cancellationToken);
-
-        public Task<ApiRequestResult<MeDto>> GetMeAsync(Guid organisationGuid, CancellationToken cancellationToken = default) => GetMe(organisationGuid, cancellationToken);
-
-        public Task<ApiRequestResult<PageDto<LockAccessLogDto>>> GetMyLockAccessLogsAsync(int organisationId, int pageIndex, int pageSize, MyLockAccessLogRequestOptions options, MyLockAccessLogRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
-            => GetMyLockAccessLogs(organisationId, pageIndex, pageSize, filter, order, cancellationToken);
-
-        public Task<ApiRequestResult<PageDto<LockAccessLogDto>>> GetMyLockAccessLogsAsync(Guid organisationGuid, int pageIndex, int pageSize, MyLockAccessLogRequestOptions options, MyLockAccessLogRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
-            => GetMyLockAccessLogs(organisationGuid, pageIndex, pageSize, filter, order, cancellationToken);
-
-        public Task<ApiRequestResult<PageDto<PagedNotificationDto>>> GetMyNotificationsAsync(int organisationId, int pageIndex, int pageSize, MyNotificationsRequestOptions options, MyNotificationsRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
-            => GetMyNotifications(organisationId, pageIndex, pageSize, options, filter, order, cancellationToken);
-
-        public Task<ApiRequestResult<PageDto<PagedNotificationDto>>> GetMyNotificationsAsync(Guid organisationGuid, int pageIndex, int pageSize, MyNotificationsRequestOptions options, MyNotificationsRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
-            => GetMyNotifications(organisationGuid, pageIndex, pageSize, options, filter, order, cancellationToken);
-
-        public Task<ApiRequestResult<LockAccessDto>> GetMyLockAccessCommandAsync(int organisationId, LockAccessRequestDto dto, CancellationToken cancellationToken = default)
-            => PostAsync<LockAccessRequestDto, LockAccessDto>("organisation/{0}/me/lockaccess/request-key", organisationId, dto, cancellationToken);
-
-        public Task<ApiRequestResult<LockAccessDto>> GetMyLockAccessCommandAsync(Guid organisationGuid, LockAccessRequestDto dto, CancellationToken cancellationToken = default)
-            => PostAsync<LockAccessRequestDto, LockAccessDto>("organisation/{0}/me/lockaccess/request-key", organisationGuid, dto, cancellationToken);
-
-        public Task<ApiRequestResult<List<AccessControlUnitAccessDto>>> GetMyAccessDataAsync(int organisationId, AccessDataRequestDto dto, CancellationToken cancellationToken = default)
-            => PostAsync<AccessDataRequestDto, List<AccessControlUnitAccessDto>>("organisation/{0}/me/lockaccess/request-access-data", organisationId, dto, cancellationToken);
-
-        public Task<ApiRequestResult<List<AccessControlUnitAccessDto>>> GetMyAccessDataAsync(Guid organisationGuid, AccessDataRequestDto dto, CancellationToken cancellationToken = default)
-            => PostAsync<AccessDataRequestDto, List<AccessControlUnitAccessDto>>("organisation/{0}/me/lockaccess/request-access-data", organisationGuid, dto, cancellationToken);
-
-        private async Task<ApiRequestResult<MeDto>> GetMe(object organisation, CancellationToken cancellationToken)
+        public MeApi(ICommunicationService communicationService) : base(communicationService, new ApiVersion(1, 0))
         {
-            return await GetResourceAsync<MeDto>(FormatResourceUrl("organisation/{0}/me", organisation), cancellationToken);
+        }
+
+        public async Task<ApiRequestResult<MeDto>> GetMeAsync(int organisationId, CancellationToken cancellationToken = default)
+        {
+            return await GetResourceAsync<MeDto>(FormatResourceUrl("organisation/{0}/me", organisationId), cancellationToken);
+        }
+
+        public async Task<ApiRequestResult<MeDto>> GetMeAsync(Guid organisationGuid, CancellationToken cancellationToken = default)
+        {
+            return await GetResourceAsync<MeDto>(FormatResourceUrl("organisation/{0}/me", organisationGuid), cancellationToken);
         }
 
         /// <summary>
         /// The options hold nothing yet, so only paging, order and the filter are sent.
         /// </summary>
-        private async Task<ApiRequestResult<PageDto<LockAccessLogDto>>> GetMyLockAccessLogs(object organisation, int pageIndex, int pageSize, MyLockAccessLogRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken)
+        public async Task<ApiRequestResult<PageDto<LockAccessLogDto>>> GetMyLockAccessLogsAsync(int organisationId, int pageIndex, int pageSize, MyLockAccessLogRequestOptions options, MyLockAccessLogRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
         {
-            var queryParameters = new List<QueryParameter>
+            List<QueryParameter> queryParameters = new List<QueryParameter>
             {
                 new QueryParameter("pageIndex", pageIndex),
                 new QueryParameter("pageSize", pageSize),
@@ -83,67 +64,162 @@ namespace DraneTra.ClientLibrary.API.v1
             };
             queryParameters.AddRange(LockAccessLogsApi.ToQueryParameterList(filter));
 
-            return await GetResourceAsync<PageDto<LockAccessLogDto>>(FormatResourceUrl("organisation/{0}/me/lockaccesslogs", organisation), queryParameters, cancellationToken);
+            return await GetResourceAsync<PageDto<LockAccessLogDto>>(FormatResourceUrl("organisation/{0}/me/lockaccesslogs", organisationId), queryParameters, cancellationToken);
         }
 
-        private async Task<ApiRequestResult<PageDto<PagedNotificationDto>>> GetMyNotifications(object organisation, int pageIndex, int pageSize, MyNotificationsRequestOptions options, MyNotificationsRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken)
+        public async Task<ApiRequestResult<PageDto<LockAccessLogDto>>> GetMyLockAccessLogsAsync(Guid organisationGuid, int pageIndex, int pageSize, MyLockAccessLogRequestOptions options, MyLockAccessLogRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
         {
-            var queryParameters = new List<QueryParameter>
+            List<QueryParameter> queryParameters = new List<QueryParameter>
             {
                 new QueryParameter("pageIndex", pageIndex),
                 new QueryParameter("pageSize", pageSize),
                 new QueryParameter("orderBy", order.ToQueryParameterValueString()),
             };
+            queryParameters.AddRange(LockAccessLogsApi.ToQueryParameterList(filter));
 
-            if (filter != null)
-            {
-                queryParameters.AddRange(new List<QueryParameter>
-                {
-                    new QueryParameter("search", filter.FreeTextSearch.ToNullIfEmpty()),
-                    new QueryParameter("createdBy", filter.CreatedBy.ToNullIfEmpty()),
-                    new QueryParameter("createdAfter", filter.CreatedAfter),
-                    new QueryParameter("createdBefore", filter.CreatedBefore),
-                    new QueryParameter("updatedBy", filter.UpdatedBy.ToNullIfEmpty()),
-                    new QueryParameter("updatedAfter", filter.UpdatedAfter),
-                    new QueryParameter("updatedBefore", filter.UpdatedBefore)
-                }.Sanitise());
-            }
-
-            if (options != null)
-            {
-                queryParameters.AddRange(new List<QueryParameter>
-                {
-                    new QueryParameter("includeUsers", options.IncludeUsers),
-                    new QueryParameter("includeChangeTrackingInformation", options.IncludeChangeTrackingInformation),
-                    new QueryParameter("includeMetaData", options.IncludeMetaData)
-                }.Sanitise());
-            }
-
-            return await GetResourceAsync<PageDto<PagedNotificationDto>>(FormatResourceUrl("organisation/{0}/me/notifications", organisation), queryParameters, cancellationToken);
+            return await GetResourceAsync<PageDto<LockAccessLogDto>>(FormatResourceUrl("organisation/{0}/me/lockaccesslogs", organisationGuid), queryParameters, cancellationToken);
         }
 
         /// <summary>
-        /// POSTs the body with the token, as LockAccessApi does; throws only for a null dto.
+        /// Filter and options are sent as NotificationsApi sends them.
         /// </summary>
-        private async Task<ApiRequestResult<TResult>> PostAsync<TBody, TResult>(string format, object organisation, TBody dto, CancellationToken cancellationToken)
+        public async Task<ApiRequestResult<PageDto<PagedNotificationDto>>> GetMyNotificationsAsync(int organisationId, int pageIndex, int pageSize, MyNotificationsRequestOptions options, MyNotificationsRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
+        {
+            List<QueryParameter> queryParameters = new List<QueryParameter>
+            {
+                new QueryParameter("pageIndex", pageIndex),
+                new QueryParameter("pageSize", pageSize),
+                new QueryParameter("orderBy", order.ToQueryParameterValueString()),
+            };
+            queryParameters.AddRange(NotificationsApi.ToQueryParameterList(filter));
+            queryParameters.AddRange(NotificationsApi.ToQueryParameterList(options));
+
+            return await GetResourceAsync<PageDto<PagedNotificationDto>>(FormatResourceUrl("organisation/{0}/me/notifications", organisationId), queryParameters, cancellationToken);
+        }
+
+        public async Task<ApiRequestResult<PageDto<PagedNotificationDto>>> GetMyNotificationsAsync(Guid organisationGuid, int pageIndex, int pageSize, MyNotificationsRequestOptions options, MyNotificationsRequestFilter filter, IEnumerable<OrderByParameter> order, CancellationToken cancellationToken = default)
+        {
+            List<QueryParameter> queryParameters = new List<QueryParameter>
+            {
+                new QueryParameter("pageIndex", pageIndex),
+                new QueryParameter("pageSize", pageSize),
+                new QueryParameter("orderBy", order.ToQueryParameterValueString()),
+            };
+            queryParameters.AddRange(NotificationsApi.ToQueryParameterList(filter));
+            queryParameters.AddRange(NotificationsApi.ToQueryParameterList(options));
+
+            return await GetResourceAsync<PageDto<PagedNotificationDto>>(FormatResourceUrl("organisation/{0}/me/notifications", organisationGuid), queryParameters, cancellationToken);
+        }
+
+        /// <summary>
+        /// Throws only for a null dto, as LockAccessApi does; other failures are returned as error
+        /// results.
+        /// </summary>
+        public async Task<ApiRequestResult<LockAccessDto>> GetMyLockAccessCommandAsync(int organisationId, LockAccessRequestDto dto, CancellationToken cancellationToken = default)
         {
             if (dto is null)
+            {
                 throw new ArgumentNullException(nameof(dto));
+            }
 
             try
             {
-                var response = await communicationService.PostAsJsonAsync(FormatResourceUrl(format, organisation), dto, cancellationToken).ConfigureAwait(false);
-
+                HttpResponseMessage response = await communicationService.PostAsJsonAsync(FormatResourceUrl("organisation/{0}/me/lockaccess/request-key", organisationId), dto, cancellationToken).ConfigureAwait(false);
                 if (response.IsSuccessStatusCode)
-                    return ApiRequestResult<TResult>.Ok(await response.DeserializeJsonContent<TResult>());
-
-                var error = response.StatusCodeToRequestError();
-                var problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
-                return ApiRequestResult<TResult>.Error(error, problemDetails);
+                {
+                    return ApiRequestResult<LockAccessDto>.Ok(await response.DeserializeJsonContent<LockAccessDto>());
+                }
+                else
+                {
+                    RequestError requestError = response.StatusCodeToRequestError();
+                    ValidationProblemDetails problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
+                    return ApiRequestResult<LockAccessDto>.Error(requestError, problemDetails);
+                }
             }
             catch (Exception ex)
             {
-                return ApiRequestResult<TResult>.Error(ex);
+                return ApiRequestResult<LockAccessDto>.Error(ex);
+            }
+        }
+
+        public async Task<ApiRequestResult<LockAccessDto>> GetMyLockAccessCommandAsync(Guid organisationGuid, LockAccessRequestDto dto, CancellationToken cancellationToken = default)
+        {
+            if (dto is null)
+            {
+                throw new ArgumentNullException(nameof(dto));
+            }
+
+            try
+            {
+                HttpResponseMessage response = await communicationService.PostAsJsonAsync(FormatResourceUrl("organisation/{0}/me/lockaccess/request-key", organisationGuid), dto, cancellationToken).ConfigureAwait(false);
+                if (response.IsSuccessStatusCode)
+                {
+                    return ApiRequestResult<LockAccessDto>.Ok(await response.DeserializeJsonContent<LockAccessDto>());
+                }
+                else
+                {
+                    RequestError requestError = response.StatusCodeToRequestError();
+                    ValidationProblemDetails problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
+                    return ApiRequestResult<LockAccessDto>.Error(requestError, problemDetails);
+                }
+            }
+            catch (Exception ex)
+            {
+                return ApiRequestResult<LockAccessDto>.Error(ex);
+            }
+        }
+
+        public async Task<ApiRequestResult<List<AccessControlUnitAccessDto>>> GetMyAccessDataAsync(int organisationId, AccessDataRequestDto dto, CancellationToken cancellationToken = default)
+        {
+            if (dto is null)
+            {
+                throw new ArgumentNullException(nameof(dto));
+            }
+
+            try
+            {
+                HttpResponseMessage response = await communicationService.PostAsJsonAsync(FormatResourceUrl("organisation/{0}/me/lockaccess/request-access-data", organisationId), dto, cancellationToken).ConfigureAwait(false);
+                if (response.IsSuccessStatusCode)
+                {
+                    return ApiRequestResult<List<AccessControlUnitAccessDto>>.Ok(await response.DeserializeJsonContent<List<AccessControlUnitAccessDto>>());
+                }
+                else
+                {
+                    RequestError requestError = response.StatusCodeToRequestError();
+                    ValidationProblemDetails problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
+                    return ApiRequestResult<List<AccessControlUnitAccessDto>>.Error(requestError, problemDetails);
+                }
+            }
+            catch (Exception ex)
+            {
+                return ApiRequestResult<List<AccessControlUnitAccessDto>>.Error(ex);
+            }
+        }
+
+        public async Task<ApiRequestResult<List<AccessControlUnitAccessDto>>> GetMyAccessDataAsync(Guid organisationGuid, AccessDataRequestDto dto, CancellationToken cancellationToken = default)
+        {
+            if (dto is null)
+            {
+                throw new ArgumentNullException(nameof(dto));
+            }
+
+            try
+            {
+                HttpResponseMessage response = await communicationService.PostAsJsonAsync(FormatResourceUrl("organisation/{0}/me/lockaccess/request-access-data", organisationGuid), dto, cancellationToken).ConfigureAwait(false);
+                if (response.IsSuccessStatusCode)
+                {
+                    return ApiRequestResult<List<AccessControlUnitAccessDto>>.Ok(await response.DeserializeJsonContent<List<AccessControlUnitAccessDto>>());
+                }
+                else
+                {
+                    RequestError requestError = response.StatusCodeToRequestError();
+                    ValidationProblemDetails problemDetails = await response.TryDeserializeJsonContent<ValidationProblemDetails>().ConfigureAwait(false);
+                    return ApiRequestResult<List<AccessControlUnitAccessDto>>.Error(requestError, problemDetails);
+                }
+            }
+            catch (Exception ex)
+            {
+                return ApiRequestResult<List<AccessControlUnitAccessDto>>.Error(ex);
             }
         }
     }

@@ -336,7 +336,7 @@ namespace DraneTra.ClientLibrary.API.v1
         /// <summary>
         /// Converts the options to a list of <see cref="QueryParameter"/>s
         /// </summary>
-        private List<QueryParameter> ToQueryParameterList(NotificationsRequestOptions options)
+        internal static List<QueryParameter> ToQueryParameterList(NotificationsRequestOptions options)
         {
             // A null options object gives an empty list, so callers can AddRange the result
             // without checking it.
@@ -360,7 +360,7 @@ namespace DraneTra.ClientLibrary.API.v1
         /// <summary>
         /// Converts the filter to a list of <see cref="QueryParameter"/>s
         /// </summary>
-        private List<QueryParameter> ToQueryParameterList(NotificationsRequestFilter filter)
+        internal static List<QueryParameter> ToQueryParameterList(NotificationsRequestFilter filter)
         {
             // A null filter gives an empty list, so the query only carries paging and order.
             if (filter == null)
