@@ -6,7 +6,9 @@ public partial class TellenorLockTile : ContentView
 {
     public TellenorLockTile(QuickConnectPageViewModel vm) : base()
     {
-        // Binding context is set first so XAML bindings resolve against the view model.
+        // The view model is the binding context only until the collection view gives the tile its
+        // lock: the XAML bindings resolve against that lock, and the tap finds OpenCommand through
+        // the page's view model (RelativeSource AncestorType).
         this.BindingContext = vm;
         InitializeComponent();
     }
