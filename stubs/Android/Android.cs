@@ -39,7 +39,7 @@ namespace Android.App
         }
     }
 
-    /// <summary>An activity; the system (the launcher) calls the Perform methods, as Android does.</summary>
+    /// <summary>An activity; the system (the launcher) calls PerformCreate, as Android does.</summary>
     public class Activity
     {
         public Intent Intent { get; set; } = new Intent(Intent.ActionMain);
@@ -47,8 +47,6 @@ namespace Android.App
         public ContentResolver ContentResolver { get; } = new ContentResolver();
 
         public void PerformCreate(Bundle? savedInstanceState) => OnCreate(savedInstanceState!);
-
-        public void PerformNewIntent(Intent intent) => OnNewIntent(intent);
 
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
