@@ -40,6 +40,11 @@ sealed partial class Api
         if (Is("GET", "connectors/AzureActiveDirectory")) return Ok(Connector(scope));
         if (Is("POST", "connectors/AzureActiveDirectory")) return UpdateConnector(scope);
         if (Is("GET", "accessControlUnits/keyLogs")) return Page(store.Items("keyLogs", scope));
+        if (Is("GET", "assetLogs"))
+        {
+            string assetId = request.Query["assetId"];
+            return Page(store.Items("assetLogs", scope).Where(l => assetId == null || l["asset"]?["assetId"]?.ToString() == assetId));
+        }
         if (Is("GET", "locks/states")) return Page(store.Items("locks", scope).Select(l => ExtendedState(scope, l)));
         if (Is("GET", "locks/*/state") || Is("GET", "accessControlUnits/*/state"))
         {

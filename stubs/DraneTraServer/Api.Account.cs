@@ -127,14 +127,17 @@ sealed partial class Api
         return new Result(200, null);
     }
 
+    /// <summary>The current password may also be the temporary one, as at sign-in; it serves no more afterwards.</summary>
     Result ChangePassword()
     {
         var body = Body();
-        if (store.Passwords.GetValueOrDefault(session.UserId) != Required(body, "currentPassword"))
+        var current = Required(body, "currentPassword");
+        if (store.Passwords.GetValueOrDefault(session.UserId) != current && store.TemporaryPasswords.GetValueOrDefault(session.UserId) != current)
         {
             throw new InvalidRequestException("currentPassword", "The current password is wrong.");
         }
         store.Passwords[session.UserId] = Required(body, "newPassword");
+        store.TemporaryPasswords.Remove(session.UserId);
         return new Result(200, null);
     }
 

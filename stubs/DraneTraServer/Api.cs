@@ -14,6 +14,16 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
 {
     const string LicenceRefused = "The licence server grants no licence.";
 
+    /// <summary>
+    /// Relations that both sides list, each under the other's collection name, and what one side
+    /// keeps of the other: a user's groups are the groups that list the user.
+    /// </summary>
+    static readonly (string Collection, string Other, string[] Summary)[] Mirrored =
+    [
+        ("users", "userGroups", ["userId", "email", "userName", "firstName", "lastName"]),
+        ("userGroups", "users", ["userGroupId", "name", "description", "organisationRoles"]),
+    ];
+
     string[] segments = (path ?? "").Split('/', StringSplitOptions.RemoveEmptyEntries);
     string[] captured = [];
 
@@ -102,7 +112,7 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
             {
                 "GET" => Ok(item),
                 "POST" or "PUT" when !derived => Update(collection, scope, item),
-                "DELETE" when !derived => Delete(collection, item),
+                "DELETE" when !derived => Delete(collection, scope, item),
                 _ => NotAllowed(),
             };
         }
@@ -182,6 +192,7 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
         }
 
         store.All(collection).Add(item);
+        Mirror(collection, scope, item);
         return Ok(item);
     }
 
@@ -202,13 +213,31 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
         }
         if (collection == "accessControlUnits") store.PlaceLocks(item);
         Track(item);
+        Mirror(collection, scope, item);
         return Ok(item);
     }
 
-    Result Delete(string collection, JsonObject item)
+    Result Delete(string collection, int scope, JsonObject item)
     {
         store.All(collection).Remove(item);
+        Mirror(collection, scope, item, deleted: true);
         return NoContent();
+    }
+
+    /// <summary>Lists the item in each item of the other side that it lists (none once deleted), and in no other.</summary>
+    void Mirror(string collection, int scope, JsonObject item, bool deleted = false)
+    {
+        var idName = Store.IdName(collection);
+        foreach (var (_, other, summary) in Mirrored.Where(m => m.Collection == collection))
+        {
+            var linked = deleted ? new HashSet<int>() : Ids(item[other], Store.IdName(other));
+            foreach (var each in store.Items(other, scope))
+            {
+                var listed = (each[collection]?.AsArray() ?? []).Where(i => (int)i[idName] != (int)item[idName]).Select(i => i.DeepClone()).ToList();
+                if (linked.Contains((int)each[Store.IdName(other)])) listed.Add(Store.Summary(item, summary));
+                each[collection] = new JsonArray(listed.ToArray());
+            }
+        }
     }
 
     /// <summary>
@@ -217,7 +246,9 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
     /// of ids ("userIds") or id ("userId") of another collection joined by the items it names
     /// ("users", "user"). A value of another kind than the same property of
     /// <paramref name="sample"/> is refused. Add and update keep no null: an absent value reads
-    /// as the default, also where the item's type has no null.
+    /// as the default, also where the item's type has no null. A list of objects named after another
+    /// collection (an access right's locks; a unit's locks are its own) holds the stored items they
+    /// name by id.
     /// </summary>
     JsonObject Incoming(string collection, int scope, JsonObject sample)
     {
@@ -235,16 +266,28 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
             {
                 throw new InvalidRequestException(name, $"The value of {name} is not of the expected kind.");
             }
-            if (name.EndsWith("Ids") && Store.IsCollection(name[..^3] + "s"))
+            if (name.EndsWith("Ids") && new[] { name[..^3] + "s", name[..^3] }.FirstOrDefault(Store.IsCollection) is string listed)
             {
-                body[name[..^3] + "s"] = References(Store.Canonical(name[..^3] + "s"), scope, value, name);
+                body[listed] = References(Store.Canonical(listed), scope, value, name);
             }
             else if (name.EndsWith("Id") && value != null && name != "organisationId" && Store.IsCollection(name[..^2] + "s"))
             {
                 body[name[..^2]] = Reference(Store.Canonical(name[..^2] + "s"), scope, value, name);
             }
+            else if (value is JsonArray items && items.All(i => i is JsonObject) && Store.IsCollection(name) && collection != "accessControlUnits")
+            {
+                body[name] = new JsonArray(items.Select(i => Joined(Store.Canonical(name), scope, i.AsObject(), name)).ToArray());
+            }
         }
         return body;
+    }
+
+    /// <summary>The stored item that a sent object names by its id, with what was sent beside the id.</summary>
+    JsonNode Joined(string collection, int scope, JsonObject sent, string field)
+    {
+        var item = Reference(collection, scope, sent[Store.IdName(collection)], field).AsObject();
+        foreach (var (name, value) in sent.Where(p => p.Value != null)) item[name] = value.DeepClone();
+        return item;
     }
 
     JsonArray References(string collection, int scope, JsonNode ids, string field) =>

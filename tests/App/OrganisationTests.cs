@@ -1,4 +1,5 @@
 using System.IO.Compression;
+using BackEnd.Tests.DraneTraServer;
 using bLockPro_TELLENOR.ViewModels;
 using bLockShared.Models;
 using bLockShared.Services;
@@ -12,7 +13,7 @@ namespace BackEnd.Tests.App;
 [Collection("App")]
 public class OrganisationTests
 {
-    private const string Invitation = "{\"Guid\":\"82E07A90-9E87-4B18-6019-08DC435CCCD5\",\"Name\":\"Stand-in\",\"ApiUrl\":\"http://127.0.0.1:5080/api\",\"ApiRev\":\"1.0\",\"HubsUrl\":\"http://127.0.0.1:5080/hubs\"}";
+    private const string Invitation = "{\"Guid\":\"F78085F0-6192-40A1-B029-9448316E3E2D\",\"Name\":\"Stand-in\",\"ApiUrl\":\"http://127.0.0.1:5080/api\",\"ApiRev\":\"1.0\",\"HubsUrl\":\"http://127.0.0.1:5080/hubs\"}";
 
     /// <summary>An invitation file as the organisation hands it out: a zip holding the entry, through DataObfuscator.</summary>
     private static string InvitationFile(string folder, string json, string entry = "data.json")
@@ -99,6 +100,17 @@ public class OrganisationTests
         Assert.False(Directory.Exists(AppFolder.OrganisationPath(imported.LocalIdentifier)));
         Assert.Equal(new[] { "TELLENOR Deployment" }, login.Organisations.Select(o => o.Name));
         Assert.DoesNotContain("Stand-in", File.ReadAllText(Path.Combine(AppFolder.Path, "UserSettings.json")));
+    }
+
+    [Fact]
+    public async Task SigningInTakesTheDetailsOfTheOrganisationSignedInToFromTheServer()
+    {
+        await using var server = await StandIn.StartAsync();
+        using var app = new RunningApp();
+
+        var signedIn = await app.SignInAsync(server);
+
+        Assert.Equal(("TELLENOR Deployment", "Example Fittings GmbH & Co. KG"), (signedIn.Name, signedIn.OrganisationName));
     }
 
     [Fact]

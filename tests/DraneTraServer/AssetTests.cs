@@ -64,13 +64,17 @@ public class AssetTests
     }
 
     [Fact]
-    public async Task The_asset_log_is_read_page_by_page()
+    public async Task The_asset_log_is_read_for_one_asset()
     {
         await using var server = await StandIn.StartAsync();
         var api = new AssetLogsApi(server.Communication);
+        Task<PageDto<AssetLogDto>> LogsOfAsync(int assetId) => api.GetAssetLogsAsync(1, 0, 10, null, new AssetLogRequestFilter { AssetId = assetId }, null).ContinueWith(t => t.Result.Data);
 
-        Assert.Equal(0, (await api.GetAssetLogsAsync(1, 0, 10)).Data.Total);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetAssetLogAsync(1, 1)).RequestError);
+        var log = (await LogsOfAsync(1)).Content.Single();
+        var got = (await api.GetAssetLogAsync(1, log.AssetLogId)).Data;
+
+        Assert.Equal(("Master key", AssetAction.Taken, "anna.berg"), (got.Asset.Name, got.Action, got.User.UserName));
+        Assert.Empty((await LogsOfAsync(2)).Content);
     }
 
     [Fact]

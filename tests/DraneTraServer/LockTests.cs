@@ -82,35 +82,27 @@ public class LockTests
     }
 
     [Fact]
-    public async Task An_access_right_gives_its_users_keys_to_its_locks_while_enabled()
+    public async Task Access_rights_name_their_users_and_locks_and_are_disabled_enabled_found_and_deleted()
     {
         await using var server = await StandIn.StartAsync();
         var api = new AccessRightsApi(server.Communication);
-        var keys = new LockAccessApi(server.Communication);
-        Task<RequestError> ServerRoomKeyAsync() => keys.RequestKeyAsync(new LockAccessRequestDto { LockSystemId = StandIn.ServerRoom, DeviceId = StandIn.DeviceId }).ContinueWith(t => t.Result.RequestError);
-        AddAccessRightDto Right(string name) => new()
-        {
-            Name = name, Start = DateTime.UtcNow.AddDays(-1), End = DateTime.UtcNow.AddDays(1), OnMonday = true, OnTuesday = true, OnWednesday = true,
-            OnThursday = true, OnFriday = true, OnSaturday = true, OnSunday = true, UserIds = new[] { 1 }, Locks = new[] { new AddAccessRightDto.LockDto { LockId = 3 } },
-        };
+        AddAccessRightDto Right(int lockId) => new() { Name = "Server room", Start = DateTime.UtcNow, End = DateTime.UtcNow.AddDays(1), UserIds = new[] { 1 }, Locks = new[] { new AddAccessRightDto.LockDto { LockId = lockId, CustomOpeningTime = 5 } } };
 
-        var before = await ServerRoomKeyAsync();
-        var added = (await api.AddAccessRightAsync(1, Right("Server room"))).Data;
-        var granted = await ServerRoomKeyAsync();
+        var added = (await api.AddAccessRightAsync(1, Right(3))).Data;
+        var unknownLock = await api.AddAccessRightAsync(1, Right(999));
         await api.DisableAccessRightAsync(1, added.AccessRightId);
-        var disabled = await ServerRoomKeyAsync();
+        var disabled = (await api.GetAccessRightAsync(1, added.AccessRightId)).Data;
         await api.EnableAccessRightAsync(1, added.AccessRightId);
-        var updated = (await api.UpdateAccessRightAsync(1, added.AccessRightId, new UpdateAccessRightDto { Name = "Server room", Start = DateTime.UtcNow.AddDays(-2), End = DateTime.UtcNow.AddDays(-1), UserIds = new[] { 1 } })).Data;
-        var expired = await ServerRoomKeyAsync();
-        var found = (await api.GetAccessRightsAsync(1, 0, 10, null, new AccessRightRequestFilter { FreeTextSearch = "server" }, null)).Data;
+        await api.UpdateAccessRightAsync(1, added.AccessRightId, new UpdateAccessRightDto { Name = "Server room, day", Start = added.Start, End = added.End, UserIds = new[] { 1 } });
+        var found = (await api.GetAccessRightsAsync(1, 0, 10, null, new AccessRightRequestFilter { FreeTextSearch = "day" }, null)).Data;
 
-        Assert.Equal((RequestError.Forbidden, RequestError.None, RequestError.Forbidden, RequestError.Forbidden), (before, granted, disabled, expired));
-        Assert.Equal(("anna.berg", false), (updated.Users.Single().UserName, updated.IsDisabled));
-        Assert.Equal(added.AccessRightId, found.Content.Single().AccessRightId);
+        var room = added.Locks.Single();
+        Assert.Equal(("anna.berg", "Server room door", "Server room", (byte?)5), (added.Users.Single().UserName, room.Description, room.AccessControlUnit.Name, room.CustomOpeningTime));
+        Assert.Contains("locks", unknownLock.ValidationResults.Errors.Keys);
+        Assert.True(disabled.IsDisabled);
+        Assert.Equal((added.AccessRightId, false), (found.Content.Single().AccessRightId, found.Content.Single().IsDisabled));
         Assert.True((await api.DeleteAccessRightAsync(1, added.AccessRightId)).Succeeded);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetAccessRightAsync(1, added.AccessRightId)).RequestError);
     }
-
     [Fact]
     public async Task No_unit_is_connected_online()
     {

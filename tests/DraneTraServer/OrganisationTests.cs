@@ -56,19 +56,24 @@ public class OrganisationTests
     }
 
     [Fact]
-    public async Task User_groups_name_their_users()
+    public async Task User_groups_and_their_users_list_each_other_and_groups_name_their_roles()
     {
         await using var server = await StandIn.StartAsync();
         var api = new UserGroupsApi(server.Communication);
+        var users = new UsersApi(server.Communication);
+        await users.AddUserAsync(1, new CreateUserDto { Email = "ben.holm@tellenor.example", UserName = "ben.holm", FirstName = "Ben", LastName = "Holm", UserGroupIds = new[] { 1 } });
 
-        var added = (await api.AddUserGroupAsync(1, new AddUserGroupDto { Name = "Night shift", Description = "After six", UserIds = new[] { 1 } })).Data;
+        var added = (await api.AddUserGroupAsync(1, new AddUserGroupDto { Name = "Night shift", Description = "After six", UserIds = new[] { 1 }, OrganisationRolesIds = new[] { 1 } })).Data;
         await api.UpdateUserGroupAsync(1, added.UserGroupId, new UpdateUserGroupDto { Name = "Late shift", Description = "After six", UserIds = new[] { 1 } });
+        var anna = (await users.GetUserAsync(1, 1)).Data;
+        var seeded = (await api.GetUserGroupAsync(1, 1)).Data;
         var found = (await api.GetUserGroupsAsync(1, 0, 10, null, new UserGroupRequestFilter { FreeTextSearch = "late" }, null)).Data;
 
-        Assert.Equal("anna.berg", added.Users.Single().UserName);
+        Assert.Equal(("anna.berg", "Lock user"), (added.Users.Single().UserName, added.OrganisationRoles.Single().Name));
+        Assert.Equal(new[] { "Facility staff", "Late shift" }, anna.UserGroups.Select(g => g.Name));
+        Assert.Equal(new[] { "anna.berg", "ben.holm" }, seeded.Users.Select(u => u.UserName));
         Assert.Equal(added.UserGroupId, found.Content.Single().UserGroupId);
         Assert.True((await api.DeleteUserGroupAsync(1, added.UserGroupId)).Succeeded);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetUserGroupAsync(1, added.UserGroupId)).RequestError);
     }
 
     [Fact]

@@ -11,7 +11,7 @@ namespace BackEnd.Tests.DraneTraServer;
 /// </summary>
 internal sealed class StandIn : IAsyncDisposable
 {
-    public static readonly Guid Organisation = new("82E07A90-9E87-4B18-6019-08DC435CCCD5");
+    public static readonly Guid Organisation = new("F78085F0-6192-40A1-B029-9448316E3E2D");
     public static readonly byte[] DeviceId = { 0xA0, 1, 2, 3, 4, 5 };
 
     /// <summary>System ids of the seeded units: Main entrance and Bike storage (in the user's access right), Server room (not).</summary>
