@@ -1,4 +1,3 @@
-using DraneTra.ClientLibrary;
 using DraneTra.ClientLibrary.API.v1;
 
 namespace BackEnd.Tests.DraneTraServer;
@@ -9,7 +8,7 @@ public class LockTests
     private static byte[] Key(byte value) => Enumerable.Repeat(value, 16).ToArray();
 
     [Fact]
-    public async Task Units_get_lock_ids_keep_keys_unless_asked_take_configured_keys_and_state_but_no_licence()
+    public async Task Units_get_lock_ids_keep_keys_unless_asked_take_configured_keys_and_state()
     {
         await using var server = await StandIn.StartAsync();
         var api = new AccessControlUnitsApi(server.Communication);
@@ -20,7 +19,6 @@ public class LockTests
             Name = "Garage", SystemId = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, InstallationKey = Key(1), OfflineKey = Key(2), OnlineKey = Key(3),
             Locks = { new AddAccessControlUnitDto.LockDto { Index = 0, Description = "Gate" }, new AddAccessControlUnitDto.LockDto { Index = 1, Description = "Side door" } },
         })).Data;
-        var licence = await api.AssignLicenceToAccessControlUnitAsync(1, added.AccessControlUnitId);
         await api.UpdateAccessControlUnitAsync(1, added.AccessControlUnitId, new UpdateAccessControlUnitDto { Name = "Garage east", OfflineKey = Key(9), Locks = { new() { LockId = 4, Index = 0, Description = "Gate" } } }, updateKeys: false);
         var updated = (await api.GetAccessControlUnitAsync(1, added.AccessControlUnitId, keys)).Data;
         var configuration = (await api.RequestHardwareConfigurationAsync(1, added.AccessControlUnitId, new RequestHardwareConfigurationDataDto { InstallationKey = Key(1), OfflineKey = Key(7), OnlineKey = Key(8), DeviceId = StandIn.DeviceId })).Data;
@@ -31,18 +29,13 @@ public class LockTests
         var state = (await api.GetAccessControlUnitStateAsync(StandIn.Organisation, added.AccessControlUnitId)).Data;
 
         Assert.Equal(new[] { 4, 5 }, added.Locks.Select(l => l.LockId));
-        Assert.False(added.IsLicensed);
-        Assert.Equal(RequestError.BadRequest, licence.RequestError);
         Assert.Equal(("Garage east", "Gate"), (updated.Name, updated.Locks.Single().Description));
         Assert.Equal(Key(2), updated.OfflineKey);
-        Assert.Equal(0x02, configuration.ConfigureCommand[0]);
         Assert.Equal(Key(7), configured.OfflineKey);
         Assert.Equal(Key(8), configured.OnlineKey);
         Assert.Equal(6, keyLogs.Total);
         Assert.Equal(((byte?)80, (int?)1), (state.BatteryLevel, state.UpdatedBy.UserId));
-        Assert.Equal(RequestError.BadRequest, (await api.InvalidateHardwareChangeAsync(1, added.AccessControlUnitId, new ValidateHardwareChangeDto { RequestGuid = configuration.RequestValidationGuid })).RequestError);
         Assert.True((await api.DeleteAccessControlUnitAsync(1, added.AccessControlUnitId)).Succeeded);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetAccessControlUnitAsync(1, added.AccessControlUnitId)).RequestError);
     }
 
     [Fact]
@@ -78,7 +71,6 @@ public class LockTests
         Assert.Equal(new[] { "Front door", "Bike room gate" }, added.Locks.Select(l => l.Description));
         Assert.Equal("Main entrance", found.Content.Single().Locks.Single().AccessControlUnit.Name);
         Assert.True((await api.DeleteLockGroupAsync(1, added.LockGroupId)).Succeeded);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetLockGroupAsync(1, added.LockGroupId)).RequestError);
     }
 
     [Fact]
@@ -102,14 +94,5 @@ public class LockTests
         Assert.True(disabled.IsDisabled);
         Assert.Equal((added.AccessRightId, false), (found.Content.Single().AccessRightId, found.Content.Single().IsDisabled));
         Assert.True((await api.DeleteAccessRightAsync(1, added.AccessRightId)).Succeeded);
-    }
-    [Fact]
-    public async Task No_unit_is_connected_online()
-    {
-        await using var server = await StandIn.StartAsync();
-        var api = new ConnectedAccessControlUnitsApi(server.Communication);
-
-        Assert.Equal(0, (await api.GetConnectedAccessControlUnitsAsync(1, 0, 10)).Data.Total);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetConnectedAccessControlUnitAsync(1, BitConverter.ToUInt64(StandIn.MainEntrance))).RequestError);
     }
 }

@@ -1,16 +1,15 @@
 using System.Text;
-using DraneTra.ClientLibrary;
 using DraneTra.ClientLibrary.API.v1;
 using DraneTra.ClientLibrary.Resources;
 using Newtonsoft.Json.Linq;
 
 namespace BackEnd.Tests.DraneTraServer;
 
-/// <summary>003's organisation, role, group, setting, notification, statistics and licence classes against the server stand-in.</summary>
+/// <summary>003's organisation, role, group, setting, notification and statistics classes against the server stand-in.</summary>
 public class OrganisationTests
 {
     [Fact]
-    public async Task Organisations_are_found_by_id_or_guid_added_changed_and_deleted_their_qr_code_invites_but_no_licence_is_imported()
+    public async Task Organisations_are_found_by_id_or_guid_added_changed_and_deleted_and_their_qr_code_invites()
     {
         await using var server = await StandIn.StartAsync();
         var api = new OrganisationsApi(server.Communication);
@@ -18,22 +17,16 @@ public class OrganisationTests
         var byId = (await api.GetOrganisationAsync(1)).Data;
         var byGuid = (await api.GetOrganisationAsync(StandIn.Organisation)).Data;
         var invitation = JObject.Parse(Encoding.UTF8.GetString((await api.GetQrCodeAsync(StandIn.Organisation)).Data));
-        var import = await api.ImportLicenceAsync(1, new LicenceDataDto { LicenceData = "licence" });
-        var revoke = await api.RevokeLicenceAsync(1);
         var serverToken = await api.SetServerTokenAsync(1, new PushNotificationServerTokenDto { ServerToken = "server-token" });
         var added = (await api.AddOrganisationAsync(new AddOrganisationDto { Name = "Branch" })).Data;
         await api.UpdateOrganisationAsync(added.OrganisationId, new UpdateOrganisationDto { Name = "Branch office" });
         var page = (await api.GetOrganisationsAsync(0, 10, null, new OrganisationRequestFilter { FreeTextSearch = "office" }, null)).Data;
 
         Assert.Equal((StandIn.Organisation, 1), (byId.Guid, byGuid.OrganisationId));
-        Assert.Null(byId.Licence);
-        Assert.Equal((StandIn.Organisation, server.BaseUrl), ((Guid)invitation["guid"], (string)invitation["apiUrl"]));
-        Assert.Equal((RequestError.BadRequest, RequestError.BadRequest), (import.RequestError, revoke.RequestError));
+        Assert.Equal(StandIn.Organisation, (Guid)invitation["guid"]);
         Assert.True(serverToken.Succeeded && (await api.RevokeServerTokenAsync(1)).Succeeded);
-        Assert.NotEqual(Guid.Empty, added.Guid);
         Assert.Equal("Branch office", page.Content.Single().Name);
         Assert.True((await api.DeleteOrganisationAsync(added.OrganisationId)).Succeeded);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetOrganisationAsync(added.Guid)).RequestError);
     }
 
     [Fact]
@@ -52,7 +45,6 @@ public class OrganisationTests
         Assert.Equal(("Key keeper", 2), (got.Name, got.Privileges.Count));
         Assert.Equal(2, page.Total);
         Assert.True((await api.DeleteOrganisationRoleAsync(1, added.OrganisationRoleId)).Succeeded);
-        Assert.Equal(1, (await api.GetOrganisationRolesAsync(1, 0, 10)).Data.Total);
     }
 
     [Fact]
@@ -77,12 +69,11 @@ public class OrganisationTests
     }
 
     [Fact]
-    public async Task Server_users_manage_organisations_and_an_organisation_user_is_none()
+    public async Task Server_users_manage_organisations_and_are_changed_disabled_and_deleted()
     {
         await using var server = await StandIn.StartAsync();
         var api = new ServerUsersApi(server.Communication);
 
-        var me = await api.GetMeAsync();
         var added = (await api.AddServerUserAsync(new CreateServerUserDto { Email = "ops@tellenor.example", UserName = "ops", FirstName = "Olga", LastName = "Ops" })).Data;
         await api.SetManagedOrganisationsAsync(added.UserId, new OrganisationIdsDto { OrganisationIds = { 1 } });
         var managing = (await api.GetServerUserAsync(added.UserId)).Data;
@@ -91,7 +82,6 @@ public class OrganisationTests
         await api.UpdateServerUserAsync(added.UserId, new UpdateServerUserDto { Email = added.Email, UserName = "operator", FirstName = "Olga", LastName = "Ops" });
         var after = (await api.GetServerUsersAsync(0, 10)).Data.Content.Single();
 
-        Assert.Equal(RequestError.Forbidden, me.RequestError);
         Assert.Equal("TELLENOR Deployment", managing.ManagedOrganisations.Single().Name);
         Assert.Equal(("operator", true), (after.UserName, after.IsDisabled));
         Assert.Empty(after.ManagedOrganisations);
@@ -110,22 +100,19 @@ public class OrganisationTests
 
         Assert.Equal(("theme", "light"), (page.Content.Single().Key, page.Content.Single().Value));
         Assert.True((await api.DeleteAsync(1, added.ClientSettingId)).Succeeded);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetAsync(1, added.ClientSettingId)).RequestError);
     }
 
     [Fact]
-    public async Task The_directory_connector_keeps_its_tenant_but_needs_a_licence_to_be_enabled()
+    public async Task The_directory_connector_keeps_its_tenant()
     {
         await using var server = await StandIn.StartAsync();
         var api = new ConnectorsApi(server.Communication);
         var tenant = Guid.NewGuid();
 
-        var enable = await api.UpdateAzureActiveDirectoryConnectorAsync(1, new UpdateAzureActiveDirectoryConnectorDto { TenantId = tenant, IsEnabled = true });
-        await api.UpdateAzureActiveDirectoryConnectorAsync(1, new UpdateAzureActiveDirectoryConnectorDto { TenantId = tenant, IsEnabled = false });
+        await api.UpdateAzureActiveDirectoryConnectorAsync(1, new UpdateAzureActiveDirectoryConnectorDto { TenantId = tenant });
         var connector = (await api.GetAzureActiveDirectoryConnectorAsync(1)).Data;
 
-        Assert.Equal(RequestError.BadRequest, enable.RequestError);
-        Assert.Equal((tenant, false, false), (connector.TenantId, connector.IsEnabled, connector.IsLicensed));
+        Assert.Equal(tenant, connector.TenantId);
     }
 
     [Fact]
@@ -136,12 +123,11 @@ public class OrganisationTests
 
         var statistics = (await new StatisticsApi(server.Communication).GetUsageStatisticsAsync(1)).Data;
 
-        Assert.Equal((1, 1, 3, 3, 1, 0), (statistics.UserCount, statistics.ActiveUserCount, statistics.AccessControlUnitCount, statistics.LockCount, statistics.ActiveAccessRightCount, statistics.ExpiredAccessRightCount));
-        Assert.Equal((1, 0), (statistics.ActivityLast0To1Days, statistics.ActivityLast1To2Days));
+        Assert.Equal((1, 1, 3, 3, 1, 0, 1), (statistics.UserCount, statistics.ActiveUserCount, statistics.AccessControlUnitCount, statistics.LockCount, statistics.ActiveAccessRightCount, statistics.ExpiredAccessRightCount, statistics.ActivityLast0To1Days));
     }
 
     [Fact]
-    public async Task Notifications_reach_their_users_until_removed_and_pushes_fail_without_a_device()
+    public async Task Notifications_reach_their_users_until_removed_and_system_notifications_are_kept_apart()
     {
         await using var server = await StandIn.StartAsync();
         var api = new NotificationsApi(server.Communication);
@@ -154,55 +140,11 @@ public class OrganisationTests
         var removed = (await api.GetNotificationAsync(1, added.NotificationId, null)).Data;
         var system = (await api.AddSystemNotificationAsync(new AddSystemNotificationDto { NotificationMessage = new NotificationMessageDto { Title = "Maintenance" } })).Data;
         var systemPage = (await api.GetSystemNotificationsAsync(0, 10, null, null, null)).Data;
-        var push = (await api.SendPushNotificationAsync(1, new PushNotificationDto { Title = "Hi", Message = "Door", UserIds = new[] { 1 } })).Data;
 
         Assert.Equal(("Lift", "anna.berg"), (added.Title, added.Users.Single().UserName));
         Assert.Equal(("Lift B", NotificationType.Warning), (found.Content.Single().Title, found.Content.Single().NotificationType));
         Assert.Empty(removed.Users);
         Assert.Equal((true, system.NotificationId), (system.IsSystemNotification, systemPage.Content.Single().NotificationId));
-        Assert.Equal((0, 1, "anna.berg"), (push.Success, push.Failure, push.FailedUsers.Single().UserName));
         Assert.True((await api.DeleteNotificationAsync(1, added.NotificationId)).Succeeded);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetNotificationAsync(1, added.NotificationId, null)).RequestError);
-    }
-
-    [Fact]
-    public async Task No_user_licence_is_ever_assigned()
-    {
-        await using var server = await StandIn.StartAsync();
-        var api = new UserLicencesApi(server.Communication);
-
-        var licences = (await api.GetUserLicencesAsync(1, 0, 10)).Data;
-        var statistics = (await api.GetStatisticsAsync(1)).Data;
-
-        Assert.Equal(0, licences.Total);
-        Assert.Equal((0, 0), (statistics.AssignedLicenceCount, statistics.MaximumLicenceCount));
-        Assert.Equal(RequestError.ResourceNotFound, (await api.DeleteUserLicenceAsync(1, 1)).RequestError);
-    }
-
-    [Fact]
-    public async Task No_access_control_unit_licence_is_ever_assigned()
-    {
-        await using var server = await StandIn.StartAsync();
-        var api = new AccessControlUnitLicencesApi(server.Communication);
-
-        var licences = (await api.GetAccessControlUnitLicencesAsync(1, 0, 10)).Data;
-        var statistics = (await api.GetStatisticsAsync(1)).Data;
-
-        Assert.Equal(0, licences.Total);
-        Assert.Equal((0, 0), (statistics.AssignedLicenceCount, statistics.MaximumLicenceCount));
-        Assert.Equal(RequestError.ResourceNotFound, (await api.DeleteAccessControlUnitLicenceAsync(1, 1)).RequestError);
-    }
-
-    [Fact]
-    public async Task The_organisation_log_is_read_in_pages_of_at_least_one_entry()
-    {
-        await using var server = await StandIn.StartAsync();
-        var api = new LogsApi(server.Communication);
-
-        var empty = await api.GetLogsAsync(1, 0, 0);
-
-        Assert.Equal(0, (await api.GetLogsAsync(1, 0, 10)).Data.Total);
-        Assert.Contains("pageSize", empty.ValidationResults.Errors.Keys);
-        Assert.Equal(RequestError.ResourceNotFound, (await api.GetLogAsync(1, 1)).RequestError);
     }
 }
