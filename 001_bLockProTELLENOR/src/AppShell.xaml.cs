@@ -28,8 +28,8 @@ namespace bLockPro_TELLENOR
         }
 
         /// <summary>
-        /// Called after the mode may have changed; it only ever shows tabs, so a tab made visible
-        /// stays visible until the shell is rebuilt.
+        /// Called after the mode may have changed; shows the quick tab, and the notifications tab
+        /// only while the backend can be reached.
         /// </summary>
         public void UpdateTabs()
         {
@@ -43,10 +43,7 @@ namespace bLockPro_TELLENOR
                 var syncService = ServiceHelper.GetService<ISynchronizationService>();
 
                 // Update notification tab visibility (requires backend access, hide in local mode)
-                if (!syncService.LegacyMode && !syncService.OfflineModus)
-                {
-                    TabNotifications.IsVisible = true;
-                }
+                TabNotifications.IsVisible = !syncService.LegacyMode && !syncService.OfflineModus;
 
                 var settingsService = ServiceHelper.GetService<ISettingsService>();
             }

@@ -87,7 +87,8 @@ namespace bLockShared.ViewModels
             Organisations = list;
             NoOrganisationFound = list.Count == 0;
             OrganisationPickerVisible = list.Count > 1;
-            SelectedOrganisation = list.FirstOrDefault(o => o.IsFavorite) ?? list.FirstOrDefault();
+            SelectedOrganisation = list.FirstOrDefault(o => HasKeptSignIn && o.LocalIdentifier == SettingsService.OrganisationIdentifier)
+                ?? list.FirstOrDefault(o => o.IsFavorite) ?? list.FirstOrDefault();
         }
 
         [RelayCommand]

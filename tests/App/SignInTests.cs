@@ -154,4 +154,43 @@ public class SignInTests
         Assert.Equal(("anna.berg", true, 2), (sync.CurrentUser.Me.UserName, sync.OfflineModus, sync.AccessData.Count));
         Assert.False(NotificationsTabVisible(app));
     }
+
+    [Fact]
+    public async Task RememberMeSelectsTheKeptOrganisationAtTheNextStart()
+    {
+        await using var server = await StandIn.StartAsync();
+        var kept = Path.Combine(Path.GetTempPath(), "backend-kept-" + Guid.NewGuid());
+        using (var first = new RunningApp())
+        {
+            first.Get<LoginPageViewModel>().RememberMe = true;
+            await first.SignInAsync(server);
+            Directory.Move(Path.Combine(first.Home, "Documents"), kept);
+        }
+
+        using var app = new RunningApp(prepareHome: home => Directory.Move(kept, Path.Combine(home, "Documents")));
+        var login = app.Get<LoginPageViewModel>();
+        Assert.Equal(("anna.berg", server.BaseUrl), (login.Username, login.SelectedOrganisation?.ApiUrl));
+        login.Password = "Door-2026!";
+        await login.LoginCommand.ExecuteAsync(null);
+        Assert.Equal("//tabs/quick", app.Shell.CurrentState.Location.ToString());
+    }
+
+    [Fact]
+    public async Task TheNotificationsTabHidesWhenTheNextSignInRunsFromTheKeptData()
+    {
+        using var app = new RunningApp();
+        var login = app.Get<LoginPageViewModel>();
+        login.RememberMe = true;
+        await using (var server = await StandIn.StartAsync())
+        {
+            await app.SignInAsync(server);
+            Assert.True(NotificationsTabVisible(app));
+            await app.Get<IAuthenticationService>().SignOutAsync();
+        }
+
+        login.Password = "Door-2026!";
+        await login.LoginCommand.ExecuteAsync(null);
+        Assert.Equal(("//tabs/quick", true), (app.Shell.CurrentState.Location.ToString(), app.Get<ISynchronizationService>().OfflineModus));
+        Assert.False(NotificationsTabVisible(app));
+    }
 }
