@@ -159,7 +159,7 @@ namespace bLockShared.Services
 
                 var unlocked = await SendAsync(bleLock, ToPacket(key.SetParametersCommand), cancellationToken) is { Successful: true }
                     && await SendAsync(bleLock, ToPacket(key.UnlockCommand), cancellationToken) is { Successful: true };
-                if (cancellationToken.IsCancellationRequested)
+                if (!unlocked && cancellationToken.IsCancellationRequested)
                 {
                     return "LockOpenCancelled";
                 }

@@ -93,6 +93,7 @@ namespace bLockShared.ViewModels
             }
 
             SelectedLock = bleLock;
+            ErrorMessage = "";
             await Shell.Current.GoToAsync("LockAccessPage");
         }
     }

@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using BackEnd.Tests.DraneTraServer;
 using BelviDorLock;
 using bLockPro_TELLENOR.Views;
@@ -167,5 +168,71 @@ public class LockTests
         Assert.Equal((false, AppResources.Get("LockOpenCancelled")), (quick.IsBusyQuick, quick.ErrorMessage));
         Assert.Equal(wasUnlocked, Unlocked(StandIn.MainEntrance));
         Assert.Empty(await LogsAsync(server, app));
+    }
+
+    [Fact]
+    public async Task A_cancel_once_the_unlock_went_out_leaves_the_lock_opened_and_logged()
+    {
+        using var app = new RunningApp();
+        await using var server = await StandIn.StartAsync();
+        await app.SignInAsync(server);
+        var quick = app.Get<QuickConnectPageViewModel>();
+        await quick.RefreshCommand.ExecuteAsync(null);
+        var steps = new Steps();
+
+        var open = steps.Start(() => quick.OpenCommand.ExecuteAsync(Tile(quick, StandIn.MainEntrance)));
+        steps.RunNext(); // the key came and the offline parameters went out
+        steps.RunNext(); // the lock took them and the unlock went out
+        await quick.CancelConnectionCommand.ExecuteAsync(null);
+        steps.RunUntil(open);
+
+        Assert.Equal((true, ""), (Tile(quick, StandIn.MainEntrance).IsUnlocked, quick.ErrorMessage));
+        Assert.Equal(LockAccessAction.Unlocked, Assert.Single(await LogsAsync(server, app)).Action);
+    }
+
+    /// <summary>
+    /// A context of the test's own for the code started in it: what that code posts back runs a step at a time, when
+    /// the test says, so a tap can fall between two answers of a lock.
+    /// </summary>
+    private sealed class Steps : SynchronizationContext
+    {
+        private readonly BlockingCollection<Action> posted = new();
+
+        public override void Post(SendOrPostCallback d, object state) => posted.Add(() => d(state));
+
+        public Task Start(Func<Task> start)
+        {
+            Task started = null;
+            Run(() => started = start());
+            return started;
+        }
+
+        public void RunNext()
+        {
+            Assert.True(posted.TryTake(out var next, TimeSpan.FromSeconds(10)));
+            Run(next);
+        }
+
+        public void RunUntil(Task task)
+        {
+            while (!task.IsCompleted)
+            {
+                RunNext();
+            }
+        }
+
+        private void Run(Action action)
+        {
+            var previous = Current;
+            SetSynchronizationContext(this);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                SetSynchronizationContext(previous);
+            }
+        }
     }
 }

@@ -28,9 +28,12 @@ public partial class TellenorQuickConnectPage : ContentPage
     private async void QuickView_ItemSelected(object? sender, SelectionChangedEventArgs e)
     {
         // The selected item is passed to ShowDetailsCommand as is, including null when the
-        // selection is cleared.
+        // selection is cleared; it is cleared once the details are shown, so the tile can be selected again.
         if (sender is CollectionView collectionView && collectionView.BindingContext is QuickConnectPageViewModel viewModel)
+        {
             await viewModel.ShowDetailsCommand.ExecuteAsync(collectionView.SelectedItem);
+            collectionView.SelectedItem = null;
+        }
     }
 
     private void QuickViewRefresh_Refreshing(object sender, EventArgs e)
