@@ -27,6 +27,7 @@ namespace bLockShared.ViewModels
         [RelayCommand]
         private async Task Appearing()
         {
+            Notifications = new List<PagedNotificationDto>();
             if (authenticationService.Organisation == null)
             {
                 return;

@@ -33,7 +33,8 @@ namespace bLockShared.ViewModels
         {
             Logs.Clear();
             nextPageIndex = 0;
-            return LoadMore();
+            HasMore = false;
+            return LoadMoreCommand.ExecuteAsync(null);
         }
 
         /// <summary>Adds the next page of the history.</summary>

@@ -6,6 +6,7 @@ using bLockShared.ViewModels;
 using bLockShared.Views;
 using DraneTra.ClientLibrary;
 using DraneTra.ClientLibrary.API.v1;
+using Microsoft.Maui.Controls;
 using Plugin.LocalNotification;
 using Plugin.LocalNotification.EventArgs;
 
@@ -79,6 +80,34 @@ public class AccountTests
     }
 
     [Fact]
+    public async Task MoreCannotRunWhileTheAccessLogsPageLoadsItsFirstPageAgain()
+    {
+        await using var server = await StandIn.StartAsync();
+        using var app = new RunningApp();
+        await app.SignInAsync(server);
+        var log = new AddLockAccessLogDto { Timestamp = DateTime.UtcNow, Action = LockAccessAction.Unlocked, LockSystemId = StandIn.MainEntrance, DeviceId = app.Get<IDeviceInfoService>().DeviceId };
+        await Task.WhenAll(Enumerable.Range(0, OwnAccessLogsPageViewModel.PageSize + 1).Select(_ => app.Get<ILockAccessLogsApi>().AddLockAccessLogAsync(1, log)));
+        await app.Get<AccountPageViewModel>().NavigateCommand.ExecuteAsync("OwnAccessLogsPage");
+        var page = Assert.IsType<OwnAccessLogsPage>(app.Shell.CurrentPage);
+        var logs = (OwnAccessLogsPageViewModel)page.BindingContext;
+        await logs.AppearingCommand.ExecutionTask!;
+        var more = (Button)((CollectionView)page.Content).Footer;
+        more.BindingContext = logs; // as the screen gives the list's footer
+        var communication = app.Get<ICommunicationService>();
+        var slow = new SlowServer(communication.TokenService);
+        communication.TokenService = slow;
+
+        // The page appears again, and More is tapped while the server is still sending the first page.
+        var again = logs.AppearingCommand.ExecuteAsync(null);
+        ((IButtonController)more).SendClicked();
+        slow.Answer.SetResult();
+        await again;
+        await logs.LoadMoreCommand.ExecutionTask!;
+
+        Assert.Equal((OwnAccessLogsPageViewModel.PageSize, true), (logs.Logs.Count, logs.HasMore));
+    }
+
+    [Fact]
     public async Task NotificationsTabShowsTheUsersNotifications()
     {
         await using var server = await StandIn.StartAsync();
@@ -139,5 +168,29 @@ public class AccountTests
 
         Assert.Equal(!cleared, (await center.GetPendingNotificationList()).Contains(pending));
         Assert.Equal(!cleared, (await center.GetDeliveredNotificationList()).Contains(shown));
+    }
+
+    /// <summary>A slow server: each request of the signed-in user waits for Answer before it goes out.</summary>
+    private sealed class SlowServer : ITokenService
+    {
+        private readonly ITokenService tokens;
+
+        public SlowServer(ITokenService tokens)
+        {
+            this.tokens = tokens;
+        }
+
+        public TaskCompletionSource Answer { get; } = new();
+
+        public async Task<AcquireTokenResult> AcquireAccessTokenSilentlyAsync(CancellationToken cancellationToken = default)
+        {
+            await Answer.Task;
+            return await tokens.AcquireAccessTokenSilentlyAsync(cancellationToken);
+        }
+
+        public Task<AcquireTokenResult> AcquireAccessTokenSilentlyAsync(bool forceRefresh, CancellationToken cancellationToken = default) =>
+            tokens.AcquireAccessTokenSilentlyAsync(forceRefresh, cancellationToken);
+
+        public Task ClearTokensAsync() => tokens.ClearTokensAsync();
     }
 }
