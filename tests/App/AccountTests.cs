@@ -25,7 +25,7 @@ public class AccountTests
         await app.Shell.GoToAsync("//tabs/account");
 
         var account = Assert.IsType<AccountPage>(app.Shell.CurrentPage).BindingContext as AccountPageViewModel;
-        Assert.Equal(("Anna Berg", "anna.berg@tellenor.example", "TELLENOR Deployment", "Your user has no licence."),
+        Assert.Equal(("Anna Berg", "anna.berg@tellenor.example", "TELLENOR (server stand-in)", "Your user has no licence."),
             (account!.Name, account.Email, account.Organisation, account.Licence));
         await account.AboutCommand.ExecuteAsync(null);
         var about = Assert.IsType<AboutPopup>(app.Shell.Navigation.ModalStack.Last()).BindingContext as AboutPopupViewModel;

@@ -110,7 +110,8 @@ public class OrganisationTests
 
         var signedIn = await app.SignInAsync(server);
 
-        Assert.Equal(("TELLENOR Deployment", "Example Fittings GmbH & Co. KG"), (signedIn.Name, signedIn.OrganisationName));
+        Assert.Equal(("TELLENOR (server stand-in)", "Example Fittings GmbH & Co. KG"), (signedIn.Name, signedIn.OrganisationName));
+        Assert.Equal(new[] { "TELLENOR Deployment", "TELLENOR (server stand-in)" }, app.Get<IApplicationSettings>().Organisations.Select(o => o.Name));
     }
 
     [Fact]

@@ -82,7 +82,7 @@ public class OrganisationTests
         await api.UpdateServerUserAsync(added.UserId, new UpdateServerUserDto { Email = added.Email, UserName = "operator", FirstName = "Olga", LastName = "Ops" });
         var after = (await api.GetServerUsersAsync(0, 10)).Data.Content.Single();
 
-        Assert.Equal("TELLENOR Deployment", managing.ManagedOrganisations.Single().Name);
+        Assert.Equal("TELLENOR (server stand-in)", managing.ManagedOrganisations.Single().Name);
         Assert.Equal(("operator", true), (after.UserName, after.IsDisabled));
         Assert.Empty(after.ManagedOrganisations);
         Assert.True((await api.DeleteServerUserAsync(added.UserId)).Succeeded);
