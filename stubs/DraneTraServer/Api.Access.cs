@@ -205,7 +205,7 @@ sealed partial class Api
             ["action"] = body["action"]?.DeepClone() ?? 0,
             ["accessRightId"] = body["accessRightId"]?.DeepClone(),
             ["deviceId"] = body["deviceId"]?.DeepClone(),
-            ["user"] = Store.Summary(user, "userId", "userName", "email", "firstName", "lastName"),
+            ["user"] = UserSummary(user),
             ["lock"] = Store.Summary(item, "lockId", "index", "description"),
             ["accessControlUnit"] = Store.Summary(unit, "accessControlUnitId", "name", "systemId"),
             ["organisation"] = OrganisationSummary(scope),
@@ -348,7 +348,7 @@ sealed partial class Api
             var recipient = store.Find("users", scope, id);
             if (recipient == null || !store.Items("deviceTokens", scope).Any(t => (int?)t["user"]?["userId"] == id))
             {
-                failed.Add(recipient == null ? new JsonObject { ["userId"] = id } : Store.Summary(recipient, "userId", "userName", "email", "firstName", "lastName"));
+                failed.Add(recipient == null ? new JsonObject { ["userId"] = id } : UserSummary(recipient));
             }
         }
         return Ok(new JsonObject { ["success"] = ids.Count - failed.Count, ["failure"] = failed.Count, ["failedUsers"] = failed });
@@ -377,7 +377,7 @@ sealed partial class Api
         if (device == null)
         {
             device = new JsonObject { ["deviceTokenId"] = store.NextId("deviceTokens"), ["deviceId"] = body["deviceId"].DeepClone() };
-            device["user"] = Store.Summary(user, "userId", "userName", "email", "firstName", "lastName");
+            device["user"] = UserSummary(user);
             device["organisation"] = OrganisationSummary(scope);
             store.All("deviceTokens").Add(device);
         }

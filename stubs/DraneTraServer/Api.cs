@@ -14,13 +14,15 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
 {
     const string LicenceRefused = "The licence server grants no licence.";
 
+    static readonly string[] UserFields = ["userId", "userName", "email", "firstName", "lastName"];
+
     /// <summary>
     /// Relations that both sides list, each under the other's collection name, and what one side
     /// keeps of the other: a user's groups are the groups that list the user.
     /// </summary>
     static readonly (string Collection, string Other, string[] Summary)[] Mirrored =
     [
-        ("users", "userGroups", ["userId", "email", "userName", "firstName", "lastName"]),
+        ("users", "userGroups", UserFields),
         ("userGroups", "users", ["userGroupId", "name", "description", "organisationRoles"]),
     ];
 
@@ -172,7 +174,7 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
         item[Store.IdName(collection)] = store.NextId(collection);
         if (scope != 0) item["organisation"] = OrganisationSummary(scope);
         item["createdOnUtc"] = Now();
-        item["createdBy"] = Store.Summary(user, "userId", "email", "userName", "firstName", "lastName");
+        item["createdBy"] = UserSummary(user);
 
         switch (collection)
         {
@@ -363,7 +365,7 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
     void Track(JsonObject item)
     {
         item["updatedOnUtc"] = Now();
-        item["updatedBy"] = Store.Summary(user, "userId", "email", "userName", "firstName", "lastName");
+        item["updatedBy"] = UserSummary(user);
     }
 
     Result Changed(JsonObject item)
@@ -371,6 +373,9 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
         Track(item);
         return NoContent();
     }
+
+    /// <summary>What an item keeps of a user it names.</summary>
+    static JsonObject UserSummary(JsonObject user) => Store.Summary(user, UserFields);
 
     JsonObject OrganisationSummary(int organisationId) =>
         Store.Summary(store.Find("organisations", 0, organisationId), "organisationId", "name");
