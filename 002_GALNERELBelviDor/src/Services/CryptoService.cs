@@ -182,7 +182,7 @@ namespace GALNEREL.BelviDor.Services
         /// <inheritdoc/>
         public IReadOnlyList<byte> GetRandomBytes(int length)
         {
-            var rng = RandomNumberGenerator.Create();
+            using var rng = RandomNumberGenerator.Create();
             var randomBytes = new byte[length];
             rng.GetBytes(randomBytes);
             return randomBytes;
