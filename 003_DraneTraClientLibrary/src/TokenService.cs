@@ -95,7 +95,7 @@ namespace DraneTra.ClientLibrary
                     _accessTokenValidUntilUtc = DateTime.UtcNow.AddSeconds(result.Data.ExpiresIn).AddSeconds(_refreshBeforeExpiredTimeInSeconds);
                 }
 
-                return new AcquireTokenResult(_accessToken, _accessLevel);
+                return new AcquireTokenResult(result.Data.Token, result.Data.AccessLevel);
             }
             catch (OperationCanceledException)
             {
@@ -126,6 +126,7 @@ namespace DraneTra.ClientLibrary
             {
                 string currentRefreshToken = null;
                 string currentAccessToken = null;
+                CancellationToken onClearCancellationToken;
 
                 // Both tokens are copied under the lock so the refresh request uses a matching
                 // pair, even if another call replaces them meanwhile.
@@ -145,11 +146,11 @@ namespace DraneTra.ClientLibrary
 
                     currentAccessToken = _accessToken;
                     currentRefreshToken = _refreshToken;
-                }
 
-                // Taken after the snapshot, so a clear that happens during the refresh call
-                // cancels the store below.
-                var onClearCancellationToken = GetOnClearCancellationToken();
+                    // Taken with the snapshot, so a clear that happens after it cancels the
+                    // store below.
+                    onClearCancellationToken = GetOnClearCancellationToken();
+                }
 
                 var result = await _authenticationApi.RefreshAccessTokenAsync(new RefreshTokenDto
                 {
@@ -175,7 +176,7 @@ namespace DraneTra.ClientLibrary
                     _accessTokenValidUntilUtc = DateTime.UtcNow.AddSeconds(result.Data.ExpiresIn).AddSeconds(_refreshBeforeExpiredTimeInSeconds);
                 }
 
-                return new AcquireTokenResult(_accessToken, _accessLevel);
+                return new AcquireTokenResult(result.Data.Token, result.Data.AccessLevel);
             }
             catch (OperationCanceledException)
             {

@@ -115,15 +115,18 @@ sealed partial class Api
         return new Result(200, null);
     }
 
+    /// <summary>Sent signed out: the mailed temporary password tells whose password it resets.</summary>
     Result ResetPassword()
     {
         var body = Body();
-        if (store.TemporaryPasswords.GetValueOrDefault(session.UserId) != Required(body, "tempPassword"))
+        var temporary = Required(body, "tempPassword");
+        var userId = store.TemporaryPasswords.FirstOrDefault(p => p.Value == temporary).Key;
+        if (store.TemporaryPasswords.GetValueOrDefault(userId) != temporary)
         {
             throw new InvalidRequestException("tempPassword", "The temporary password is wrong.");
         }
-        store.Passwords[session.UserId] = Required(body, "newPassword");
-        store.TemporaryPasswords.Remove(session.UserId);
+        store.Passwords[userId] = Required(body, "newPassword");
+        store.TemporaryPasswords.Remove(userId);
         return new Result(200, null);
     }
 

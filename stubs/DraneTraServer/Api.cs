@@ -46,6 +46,7 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
             if (Is("POST", "authentication/request-token")) return RequestToken();
             if (Is("POST", "authentication/refresh-token")) return RefreshToken();
             if (Is("POST", "authentication/forgot-password")) return ForgotPassword();
+            if (Is("POST", "authentication/reset-password")) return ResetPassword();
             if (!SignedIn()) return Problem(401, "Unauthorized", "A valid bearer token is required.");
             return Route();
         }
@@ -65,7 +66,6 @@ sealed partial class Api(Store store, HttpRequest request, string path, string t
 
     Result Route()
     {
-        if (Is("POST", "authentication/reset-password")) return ResetPassword();
         if (Is("POST", "authentication/change-password")) return ChangePassword();
         if (Is("GET", "users/me")) return Ok(user);
         if (Is("GET", "serverUsers/me")) return Problem(403, "Forbidden", "The signed-in user is no server user.");

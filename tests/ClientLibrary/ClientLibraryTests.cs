@@ -63,6 +63,23 @@ public class ClientLibraryTests
     }
 
     [Fact]
+    public async Task A_password_reset_goes_without_the_token_and_refreshes_no_stale_one()
+    {
+        using var server = new RecordingListener(_ => (200, Token("t1", 240)));
+        var communication = new CommunicationService(server.BaseUrl, null);
+        var tokens = new TokenService(communication);
+        communication.TokenService = tokens;
+        await tokens.AcquireAccessTokenAsync("anna.berg", "Door-2026!", DeviceId);
+
+        var reset = await new AuthenticationApi(communication).ResetPasswordAsync(new ResetPasswordDto { TempPassword = "0A1B2C3D4E", NewPassword = "Reset-2026!" });
+
+        Assert.True(reset.Succeeded);
+        Assert.Equal(2, server.Requests.Count);
+        Assert.Equal("/api/v1/authentication/reset-password", server.Requests[1].Url);
+        Assert.Null(server.Requests[1].Authorization);
+    }
+
+    [Fact]
     public async Task A_request_goes_to_the_versioned_resource_with_its_query_and_the_bearer_token()
     {
         using var server = new RecordingListener(r => SignInOr(r, "{\"pageIndex\":0,\"total\":1,\"content\":[{\"userId\":1,\"userName\":\"anna.berg\"}]}"));
@@ -105,6 +122,17 @@ public class ClientLibraryTests
         var unit = Assert.Single(result.Data);
         Assert.Equal(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }, unit.SystemId);
         Assert.Equal(new byte[] { 6, 1 }, unit.Locks[0].UnlockCommand);
+    }
+
+    [Fact]
+    public async Task A_lock_group_added_with_an_empty_answer_is_a_parse_error()
+    {
+        using var server = new RecordingListener(r => SignInOr(r, ""));
+        var communication = await SignedInAsync(server);
+
+        var added = await new LockGroupsApi(communication).AddLockGroupAsync(1, new AddLockGroupDto { Name = "Doors" });
+
+        Assert.Equal((false, RequestError.ParseResponseError), (added.Succeeded, added.RequestError));
     }
 
     [Theory]

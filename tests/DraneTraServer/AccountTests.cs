@@ -20,7 +20,7 @@ public class AccountTests
         var refreshed = await api.RefreshAccessTokenAsync(new RefreshTokenDto { Token = token.Token, RefreshToken = token.RefreshToken });
         var forgot = await api.ForgotPasswordAsync(new ForgotPasswordDto { Email = "anna.berg@tellenor.example", OrganisationGuid = StandIn.Organisation });
         var temporary = Regex.Match(server.Mails.Single().Text, "[0-9A-F]{10}").Value;
-        var reset = await api.ResetPasswordAsync(new ResetPasswordDto { TempPassword = temporary, NewPassword = "Reset-2026!" });
+        var reset = await new AuthenticationApi(new CommunicationService(server.BaseUrl, null)).ResetPasswordAsync(new ResetPasswordDto { TempPassword = temporary, NewPassword = "Reset-2026!" });
         var changed = await api.ChangePasswordAsync(new ChangePasswordDto { CurrentPassword = "Reset-2026!", NewPassword = "Changed-2026!" });
 
         Assert.Equal(RequestError.BadRequest, wrong.RequestError);

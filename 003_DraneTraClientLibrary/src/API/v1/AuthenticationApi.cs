@@ -146,9 +146,9 @@ namespace DraneTra.ClientLibrary.API.v1
 
 			try
 			{
-				// Unlike forgot-password this call omits the anonymous flag, so it goes through
-				// the service's normal authenticated path.
-				var response = await communicationService.PostAsJsonAsync(FormatResourceUrl("authentication/reset-password"), dto, cancellationToken).ConfigureAwait(false);
+				// Sent anonymously like forgot-password: the user who resets the password is
+				// signed out, and the temporary password identifies them.
+				var response = await communicationService.PostAsJsonAsync(FormatResourceUrl("authentication/reset-password"), dto, true, cancellationToken).ConfigureAwait(false);
 
 				if (response.IsSuccessStatusCode)
 				{

@@ -46,11 +46,13 @@ namespace DraneTra.ClientLibrary.API.v1
 
                 if (response.IsSuccessStatusCode)
                 {
-                    // Unlike the update path, a successful response with an empty or unparsable
-                    // body is returned as Ok with null content, so callers must check the content.
                     var content = await response.DeserializeJsonContent<LockGroupDto>();
 
-                    return ApiRequestResult<LockGroupDto>.Ok(content);
+                    // As on the update path, a success status with no parsable body is reported
+                    // as a parse error, so Ok here always carries a group.
+                    return content != null
+                            ? ApiRequestResult<LockGroupDto>.Ok(content)
+                            : ApiRequestResult<LockGroupDto>.Error(RequestError.ParseResponseError);
                 }
 
                 // The status code is mapped to an error before the body is read, so the error kind
