@@ -19,7 +19,7 @@ namespace bLockPro_TELLENOR;
 /// Opening a file ending in ".invite" from another app starts or resumes this activity with
 /// ActionView.
 /// </summary>
-[IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault }, DataMimeType = "application/*", DataPathPattern = "*.invite")]
+[IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault }, DataMimeType = "application/*", DataSchemes = new[] { "content", "file" }, DataHost = "*", DataPathPattern = ".*\\.invite")]
 [Activity(Theme = "@style/Maui.SplashTheme", Exported = true, MainLauncher = true, LaunchMode = LaunchMode.SingleInstance, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.UiMode | ConfigChanges.ScreenLayout | ConfigChanges.SmallestScreenSize | ConfigChanges.Density, ScreenOrientation = ScreenOrientation.Portrait)]
 public class MainActivity : MauiAppCompatActivity
 {
@@ -66,9 +66,9 @@ public class MainActivity : MauiAppCompatActivity
 
                     // The content URI is read through ContentResolver because a path taken from
                     // the URI cannot be opened directly as a file.
-                    var inputStream = ContentResolver.OpenInputStream(data);
+                    using (var inputStream = ContentResolver.OpenInputStream(data))
                     {
-                        OutputStream output = new FileOutputStream(f);
+                        using OutputStream output = new FileOutputStream(f);
                         byte[] buffer = new byte[1024];
                         int length;
                         while ((length = inputStream.Read(buffer)) > 0)

@@ -29,6 +29,8 @@ namespace Android.App
         public string[] Actions { get; }
         public string[]? Categories { get; set; }
         public string? DataMimeType { get; set; }
+        public string[]? DataSchemes { get; set; }
+        public string? DataHost { get; set; }
         public string? DataPathPattern { get; set; }
     }
 
@@ -168,9 +170,11 @@ namespace Java.IO
         }
     }
 
-    public abstract class OutputStream
+    public abstract class OutputStream : IDisposable
     {
         public abstract void Write(byte[] buffer, int offset, int length);
+
+        public abstract void Dispose();
     }
 
     /// <summary>Unbuffered, as Java's: each write reaches the file at once.</summary>
@@ -185,6 +189,8 @@ namespace Java.IO
             stream.Write(buffer, offset, length);
             stream.Flush();
         }
+
+        public override void Dispose() => stream.Dispose();
     }
 }
 
