@@ -66,10 +66,7 @@ public class ClientLibraryTests
     public async Task A_password_reset_goes_without_the_token_and_refreshes_no_stale_one()
     {
         using var server = new RecordingListener(_ => (200, Token("t1", 240)));
-        var communication = new CommunicationService(server.BaseUrl, null);
-        var tokens = new TokenService(communication);
-        communication.TokenService = tokens;
-        await tokens.AcquireAccessTokenAsync("anna.berg", "Door-2026!", DeviceId);
+        var communication = await SignedInAsync(server);
 
         var reset = await new AuthenticationApi(communication).ResetPasswordAsync(new ResetPasswordDto { TempPassword = "0A1B2C3D4E", NewPassword = "Reset-2026!" });
 
